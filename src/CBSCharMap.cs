@@ -1,12 +1,9 @@
 using System;
 using System.Data;
-using WorkFlow.ComProxy;
 using AppLink;
 using WSecurity;
-using BarcodeLibrary;
 using Shared;
 using System.IO;
-using ApprovalWork;
 using Workflow;
 using WMsg;
 using FileManager;
@@ -19,13 +16,13 @@ namespace CertificationBreakdownStructure
 	/// </summary>
 	public class CBSCharMap
 	{
-		private Tools oTools=null;
+		private Shared.Tools oTools=null;
 		private string sErr=string.Empty;
 		/// <summary>
 		/// The Tools instance passed in here is used for every data read, message lookup and error
 		/// log in this class.
 		/// </summary>
-		public CBSCharMap(ref Tools roTools)
+		public CBSCharMap(ref Shared.Tools roTools)
 		{
 			oTools=roTools;
 		}
@@ -597,15 +594,15 @@ namespace CertificationBreakdownStructure
 				switch(FileType)
 				{
 					case ".DWG":
-						if(!oTools.Is_ApplicationExists(Tools.ExternalApplication.AutoCAD))
+						if(!oTools.Is_ApplicationExists(Shared.Tools.ExternalApplication.AutoCAD))
 							throw(new Exception(oTools.GetMessage("You may need AutoCAD to do this operation, Please install AutoCAD or contact your Administrator",2020180,true)));
 						break;
 					case ".DOC":
-						if(!oTools.Is_ApplicationExists(Tools.ExternalApplication.MSWord))
+						if(!oTools.Is_ApplicationExists(Shared.Tools.ExternalApplication.MSWord))
 							throw(new Exception(oTools.GetMessage("You may need MS Word 2003 to do this operation, Please install MS Word 2003 [Office 2003] or contact your Administrator",2020181,true)));
 						break;
 					case ".XLS":
-						if(!oTools.Is_ApplicationExists(Tools.ExternalApplication.MSExcel))
+						if(!oTools.Is_ApplicationExists(Shared.Tools.ExternalApplication.MSExcel))
 							throw(new Exception(oTools.GetMessage("You may need MS Excel 2003 to do this operation, Please install MS Excel 2003 [Office 2003] or contact your Administrator",2020182,true)));
 						break;
 				}

@@ -31,7 +31,7 @@ namespace CertificationBreakdownStructure
 
         #region Constructor..
 
-        public CBSExcelTools(ref Tools roTools)
+        public CBSExcelTools(ref Shared.Tools roTools)
         {
             oTools = roTools;
         }
@@ -854,7 +854,7 @@ namespace CertificationBreakdownStructure
                                 }
                                 if ((iDataType == 1) || (iDataType == 2))
                                 {
-                                    if (!Tools.IsNumeric(sData))
+                                    if (!Shared.Tools.IsNumeric(sData))
                                     {
                                         if (iInt == 0)
                                         {

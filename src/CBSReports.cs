@@ -14,7 +14,7 @@ namespace CertificationBreakdownStructure
 
         #region Private Variables
 
-        Tools oTools;
+        Shared.Tools oTools;
         string[] sSql;
         StringBuilder oStringBuilder;
         private int iRet = -1;
@@ -24,7 +24,7 @@ namespace CertificationBreakdownStructure
 
         #region Constructor
 
-        public CBSReports(ref Tools roTools)
+        public CBSReports(ref Shared.Tools roTools)
         {
             oTools = roTools;
         }

@@ -31,7 +31,7 @@ namespace CertificationBreakdownStructure
         /// 1 only on the MULTIPLE DOCUMENTS root. riCBS_Node_Item_ID is read only by LevelWise, as
         /// a parent node id, and by ItemWise, as an item id. Print.All ignores it.
         /// </summary>
-        public int Get_Cert_Last_Print_Details(int riCBSId, int riCBS_Node_Item_ID, ref DataSet roDsPrint, Print PrintType, ref string rsErr)
+        public int Get_Cert_Print_Details(int riCBSId, int riCBS_Node_Item_ID, ref DataSet roDsPrint, Print PrintType, ref string rsErr)
         //Function to Get last updated print details.
         {
             // Holds the whole query text in a single element, because that is the form the data

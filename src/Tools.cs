@@ -260,9 +260,7 @@ namespace CertificationBreakdownStructure
                                 {
                                     if ((S["NODE_TYPE"] != DBNull.Value && Convert.ToInt32(S["NODE_TYPE"].ToString()) == 0))
                                     {
-                                        // The CBS id goes in the third argument here, while the
-                                        // other calls in this method pass it second.
-                                        UpdateNodePercentage(Convert.ToInt32(S["NODE_ID"].ToString()), 0, iCBSId, ref sErr);
+                                        UpdateNodePercentage(Convert.ToInt32(S["NODE_ID"].ToString()), iCBSId, 0, ref sErr);
                                     }
                                     else
                                     {

@@ -7,7 +7,7 @@ using WSecurity;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using WMsg;
-using NumberGenerator.NumberGen;
+using static NumberGenerator.NumberGen;
 
 namespace CertificationBreakdownStructure
 {
@@ -23,7 +23,7 @@ namespace CertificationBreakdownStructure
         int iCERT_ICLASS_LINK_ID = 0;
         System.Data.DataSet oDsChar = new System.Data.DataSet();
         public bool isCancel = false;
-        Tools oTools;
+        Shared.Tools oTools;
         DataSet oDsFilter = new DataSet();
         DataSet oDsItmChar = new DataSet();
         DBOperation oDBOperation;
@@ -37,7 +37,7 @@ namespace CertificationBreakdownStructure
             //
             InitializeComponent();
         }
-        public frmCBSClassCharLinkEdit(Tools roTools, int riClassID, ref System.Data.DataSet roDs, int riCERT_ICLASS_LINK_ID, DBOperation roDBOperation)
+        public frmCBSClassCharLinkEdit(Shared.Tools roTools, int riClassID, ref System.Data.DataSet roDs, int riCERT_ICLASS_LINK_ID, DBOperation roDBOperation)
         {
             //
             // Required for Windows Form Designer support

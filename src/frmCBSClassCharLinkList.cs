@@ -80,7 +80,7 @@ namespace CertificationBreakdownStructure
             int iRetVal = -1;
             string sErr = string.Empty;
          
-            oSecurity = new Tools(ref oTools);
+            oSecurity = new WSecurity.Tools(ref oTools);
             try
             {
                 // Created here and recreated lazily in each handler if it is still null, so a

@@ -144,7 +144,7 @@ namespace CertificationBreakdownStructure
 		public DataRow[] oRow = null;
 		public int imaxvalue = 0;
 		private DataSet dsCharDetails = null;
-		Tools  oTools;
+		Shared.Tools  oTools;
 		private int itmClassId = 0;
         private Panel pnlGrid;
 	}

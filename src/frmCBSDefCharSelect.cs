@@ -9,7 +9,7 @@ namespace CertificationBreakdownStructure
 {
 	public partial class frmCBSDefCharSelect : Form
 	{
-		public frmCBSDefCharSelect(Tools OoTools, int iClassId)
+		public frmCBSDefCharSelect(Shared.Tools OoTools, int iClassId)
 		{
 			InitializeComponent();
 			oTools = OoTools;

@@ -89,7 +89,7 @@ namespace CertificationBreakdownStructure
 
                 // objMenu is passed out and overwritten. The form reference assigned above is not
                 // used by this call.
-                oWEI.Initialise(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, out objMenu, out sMessage);
+                oWEI.Initialise(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref objMenu, ref sMessage);
             }
             catch
             {
@@ -115,7 +115,7 @@ namespace CertificationBreakdownStructure
                 // when loading throws.
                 this.tlCertificateDetails.SelectionChanged -= new System.EventHandler(this.tlCertificateDetails_SelectionChanged);
                 this.tlCertificateDetails.FocusedNodeChanged -= new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.tlCertificateDetails_FocusedNodeChanged);
-                iRet = oNew.GetNodeCertificateDetails(iNodeID, iCBSId, out oDsNodeCertDetails, out sErrMsg);
+                iRet = oNew.GetNodeCertificateDetails(iNodeID, iCBSId, ref oDsNodeCertDetails, ref sErrMsg);
                 if (iRet != -1)
                 {
                     try
@@ -177,7 +177,7 @@ namespace CertificationBreakdownStructure
             try
             {
                 // Lists the items of this group. It is bound through the DefaultView.
-                iRet = oNew.GetGroupItems(iNodeID, iCBSId, out oTempDs, out sErrMsg);
+                iRet = oNew.GetGroupItems(iNodeID, iCBSId, ref oTempDs, ref sErrMsg);
                 if (iRet != -1)
                 {
                     if (oTempDs != null && oTempDs.Tables.Count > 0)
@@ -239,7 +239,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -260,7 +260,7 @@ namespace CertificationBreakdownStructure
                 sSQL[0] = "*, " + "SELECT COUNT(*) CNT FROM CBS_LEVELS WHERE PARENT_NODE_ID=" + iNodeID + 
                     " AND (PROGRESS_PERCENTAGE IS NULL OR PROGRESS_PERCENTAGE<100) and CBS_ID="  + iCBSId ;
 
-                iRet = oTools.GetData(oTools.Native, (sSQL), out oDsTransLog, out sErrMsg);
+                iRet = oTools.GetData(oTools.Native, (sSQL), ref oDsTransLog, ref sErrMsg);
 
                 // If the query fails or returns no row, the check is skipped and attaching
                 // continues.
@@ -300,7 +300,7 @@ namespace CertificationBreakdownStructure
                     // Failure is reported as -1 and success as 1. Any other return value leaves
                     // the list unrefreshed and shows no message.
                     iRet=oNew.AttachCertificateToItem(sFileName, iNodeID, -1, iOrderId, iCertId, iCertStatus, 0,
-                        iCBSId, iParentNodeId, iCertWeightage, sCertCode, sCertName, 1, out sErrMsg);
+                        iCBSId, iParentNodeId, iCertWeightage, sCertCode, sCertName, 1, ref sErrMsg);
                     if (iRet == -1)
                     {
                         sErrMsg = "Cannot attach record." + sErrMsg;
@@ -360,7 +360,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -378,7 +378,7 @@ namespace CertificationBreakdownStructure
                 sSQL[0] = "*, " + "SELECT COUNT(*) CNT FROM CBS_LEVELS WHERE PARENT_NODE_ID=" + iNodeID + 
                     " AND (PROGRESS_PERCENTAGE IS NULL OR PROGRESS_PERCENTAGE<100) and CBS_ID=" + iCBSId;
 
-                iRet = oTools.GetData(oTools.Native, (sSQL), out oDsTransLog, out sErrMsg);
+                iRet = oTools.GetData(oTools.Native, (sSQL), ref oDsTransLog, ref sErrMsg);
 
                 if (iRet == 1 && oDsTransLog!=null && oDsTransLog.Tables.Count>0  && oDsTransLog.Tables[0].Rows.Count>0 )
                 {
@@ -407,7 +407,7 @@ namespace CertificationBreakdownStructure
                     sFileName = FileDialog.FileName;
                     if (sFileName != string.Empty)
                     {
-                        iRet = AddPunchListFile(iNodeID, iNodeCertId, iAttachmentId, sFileName, out sErrMsg);
+                        iRet = AddPunchListFile(iNodeID, iNodeCertId, iAttachmentId, sFileName, ref sErrMsg);
                         if (iRet == -1)
                         {
                             throw new System.Exception(sErrMsg);
@@ -503,7 +503,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -531,7 +531,7 @@ namespace CertificationBreakdownStructure
                 if (iAttachmentId > 0 && iFileId >0)
                 {
 
-                    iRet = RemovePuchListFile(iAttachmentId, iFileId,iCertId, out sErrMsg);
+                    iRet = RemovePuchListFile(iAttachmentId, iFileId,iCertId, ref sErrMsg);
 
                     if (iRet == -1)
                         throw new System.Exception (sErrMsg );
@@ -595,7 +595,7 @@ namespace CertificationBreakdownStructure
         /// Stores the file, records it as a punch-list attachment of the certificate, and marks the
         /// certificate and node statuses. Returns 1 on success or -1 with sErr set.
         /// </summary>
-        private int AddPunchListFile(int iItemId, int iCertId, int iDocId, string sFilePath, out string sErr)
+        private int AddPunchListFile(int iItemId, int iCertId, int iDocId, string sFilePath, ref string sErr)
         {
             int iRet = 1;
             int iFileId = -1;
@@ -612,13 +612,13 @@ namespace CertificationBreakdownStructure
                 sFileName = System.IO.Path.GetFileName(sFilePath);
                 // The file is stored first so its new id can go into the attachment row. The
                 // attachment id is taken from the CBS_COUNTERS counter after that.
-                iRet = oFile.Save(out iFileId, sFilePath, out sErr, false, Shared.NucleusEnumerators.Document.DocumentType.ProgressAttachment);
+                iRet = oFile.Save(ref iFileId, sFilePath, ref sErr, false, Shared.NucleusEnumerators.Document.DocumentType.ProgressAttachment);
                 if (iRet == -1)
                 {
                     throw new System.Exception(sErr);
                 }
                 
-                iRet = oTools.GetNextID("NEXT_ATTACHMENT_ID", "CBS_COUNTERS", out iAttachmentId, out sErr);
+                iRet = oTools.GetNextID("NEXT_ATTACHMENT_ID", "CBS_COUNTERS", ref iAttachmentId, ref sErr);
                 if (iRet != 1)
                 {
                     throw new System.Exception(sErr);
@@ -626,7 +626,7 @@ namespace CertificationBreakdownStructure
 
                 // If the server date cannot be read, the local clock in the current culture's
                 // format is used instead.
-                iRet = oTools.GetDate (out sTimeStamp, out  sErr) ;
+                iRet = oTools.GetDate (ref sTimeStamp, ref  sErr) ;
                 if (iRet!=1)
                 {
                     sTimeStamp = DateTime.Now.ToString();
@@ -647,14 +647,14 @@ namespace CertificationBreakdownStructure
                         " WHERE NODE_ID=" + iNodeID + " AND CBS_ID=" + iCBSId ;
 
 
-                    iRet = oTools.ExecuteSQL(oTools.Native, (sSQL), out sOutput, out sErr);
+                    iRet = oTools.ExecuteSQL(oTools.Native, (sSQL), ref sOutput, ref sErr);
                     if (iRet == -1)
                     {
                         throw new System.Exception(sErr);
                     }
                    
                     // The PDF request result is not checked and does not change iRet.
-                    oTools.CreatePDFRequest(iFileId, 1, out sErr);
+                    oTools.CreatePDFRequest(iFileId, 1, ref sErr);
                      
                 }
 
@@ -679,7 +679,7 @@ namespace CertificationBreakdownStructure
         /// only when nothing else backs them, then recomputes parent percentages. Returns 1 or -1
         /// with sErr set.
         /// </summary>
-        private int RemovePuchListFile(int iAttachmentId,int iFileId,int iCertId, out string sErr)
+        private int RemovePuchListFile(int iAttachmentId,int iFileId,int iCertId, ref string sErr)
         {
             int iRet= 1;
             FileManager.FileManager oFile = new FileManager.FileManager(ref oTools);
@@ -702,7 +702,7 @@ namespace CertificationBreakdownStructure
                 sSQL[0] = "*,SELECT ATTACHMENT_ID,CERT_ID,ATTACH_TYPE FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ITEM_ID=" + iNodeID +
                      " AND ATTACHMENT_ID<> " + iAttachmentId;
 
-                iRet = oTools.GetData(oTools.Native, (sSQL),out oDSTransLog , out sErr);
+                iRet = oTools.GetData(oTools.Native, (sSQL),ref oDSTransLog , ref sErr);
 
                 if (iRet == 1 && oDSTransLog != null && oDSTransLog.Tables.Count > 0)
                 {
@@ -722,7 +722,7 @@ namespace CertificationBreakdownStructure
 
                 // The stored file is deleted before the database rows. If the delete fails, the
                 // attachment row and both statuses stay as they were.
-                iRet = oFile.Delete(iFileId, out sErr);
+                iRet = oFile.Delete(iFileId, ref sErr);
                 if (iRet == -1)
                 {
                     throw new System.Exception(sErr);
@@ -750,7 +750,7 @@ namespace CertificationBreakdownStructure
                     sSQL[3] = "CBS_UPDATE_NODE_ALL_PARENT_PERCENTAGE " + iCBSId + "," +iNodeID + ",'" + oTools.CompileSQL(oTools.LoginName)  + "'" ;
 
 
-                    iRet = oTools.ExecuteSQL(oTools.Native, (sSQL), out sOutput, out sErr);
+                    iRet = oTools.ExecuteSQL(oTools.Native, (sSQL), ref sOutput, ref sErr);
                     if (iRet == -1)
                     {
                         throw new System.Exception(sErr);
@@ -800,7 +800,7 @@ namespace CertificationBreakdownStructure
 
                 // The stored file is copied under its original name into the temp folder,
                 // overwriting nothing if Copy fails. A result below 1 counts as failure.
-                if (oFile.Copy(iFileId, sTempFilePath, out sErr) < 1)
+                if (oFile.Copy(iFileId, sTempFilePath, ref sErr) < 1)
                     throw new System.Exception (sErr );
 
                 // The copy is opened with the shell's default handler for its extension.
@@ -833,7 +833,7 @@ namespace CertificationBreakdownStructure
 
             // If the lookup fails, the punch list keeps whatever it showed for the previous
             // certificate.
-            iRet = oNew.GetItemPunchList(iNodeID, iCertId, out oDsTempDs, out sErrMsg);
+            iRet = oNew.GetItemPunchList(iNodeID, iCertId, ref oDsTempDs, ref sErrMsg);
             if (iRet != -1)
             {
                 if (oDsTempDs != null && oDsTempDs.Tables.Count > 0)
@@ -871,7 +871,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -896,7 +896,7 @@ namespace CertificationBreakdownStructure
 
                 // Status and counters are handled inside DetachCertificate. A return of 0 means
                 // nothing was detached, so no refresh or message follows.
-                iRet = oNew.DetachCertificate(iNodeID, iParentNodeId, iAttachId , iCertId, -1, iFileId, -1, iCBSId, 1, out sErrMsg);
+                iRet = oNew.DetachCertificate(iNodeID, iParentNodeId, iAttachId , iCertId, -1, iFileId, -1, iCBSId, 1, ref sErrMsg);
                 if (iRet == -1)
                     throw new System.Exception (sErrMsg );
                 
@@ -937,7 +937,7 @@ namespace CertificationBreakdownStructure
                 // -1 means the row has no attached file, and nothing opens.
                 if (iFileId != -1)
                 {
-                    iRet =  oNew.View(iFileId, out sErrMsg);
+                    iRet =  oNew.View(iFileId, ref sErrMsg);
                     if (iRet == -1)
                         throw new System.Exception (sErrMsg  );
                      
@@ -970,7 +970,7 @@ namespace CertificationBreakdownStructure
                 // -1 means the certificate has no template file.
                 if (iFileId != -1)
                 {
-                    iRet = oNew.View_File(iFileId, out sErrMsg);
+                    iRet = oNew.View_File(iFileId, ref sErrMsg);
                     if (iRet == -1)
                         throw new System.Exception(sErrMsg);
 
@@ -1230,7 +1230,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -1243,7 +1243,7 @@ namespace CertificationBreakdownStructure
                 
                 // Get_Documents lets the user pick documents. An empty result ends without any
                 // change.
-                iRet = oDoc.Get_Documents(out oDsDocs, out sErrMsg);
+                iRet = oDoc.Get_Documents(ref oDsDocs, ref sErrMsg);
                 if (iRet != 1)
                 {
                     MessageBox.Show(sErrMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1257,7 +1257,7 @@ namespace CertificationBreakdownStructure
                 // IDOC_ID is keyed so the picked rows are unique by document id.
                 oDsDocs.Tables[0].PrimaryKey = new DataColumn[] { oDsDocs.Tables[0].Columns["IDOC_ID"] };
 
-                iRet = oTools.GetDate(out sTimeStampbase, out sErrMsg);
+                iRet = oTools.GetDate(ref sTimeStampbase, ref sErrMsg);
                 if (iRet != 1)
                 {
                     sTimeStampbase = System.DateTime.Now.ToString();
@@ -1276,7 +1276,7 @@ namespace CertificationBreakdownStructure
                 {
                     // One counter id is taken per picked document. Ids already taken are not
                     // returned if a later step fails.
-                    iRet = oTools.GetNextID("NEXT_ATTACHMENT_ID", "CBS_COUNTERS", out iAttachmentId, out sErrMsg);
+                    iRet = oTools.GetNextID("NEXT_ATTACHMENT_ID", "CBS_COUNTERS", ref iAttachmentId, ref sErrMsg);
                     if (iRet != 1)
                         throw new System.Exception ("Failed to generate next id.");
                     // Reference documents are ATTACH_TYPE 3 and have no certificate (CERT_ID
@@ -1298,7 +1298,7 @@ namespace CertificationBreakdownStructure
 
                 // All inserts run as one ExecuteSQL batch. The local table changes only after it
                 // succeeds.
-                iRet = oTools.ExecuteSQL(oTools.Native, sSQLs, out sOutput, out sErrMsg);
+                iRet = oTools.ExecuteSQL(oTools.Native, sSQLs, ref sOutput, ref sErrMsg);
                 if (iRet != 1)
                     throw new System.Exception ("Failed to attach the referred  document.");
  
@@ -1352,7 +1352,7 @@ namespace CertificationBreakdownStructure
                 }
 
 
-                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, out sErrMsg);
+                bRight = oSecurity.GetCBSRights(iCBSId, oTools.LoginName, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Trim().Length > 0)
@@ -1373,7 +1373,7 @@ namespace CertificationBreakdownStructure
                 // ExecuteSQL returns 1.
                 sQuery[0] = "DELETE FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ATTACHMENT_ID=" + 
                     (Convert.ToInt32((tlRelatedDocuments.Selection[0]["ATTACHMENT_ID"]).ToString()) ).ToString ()   ;
-                iRet = oTools.ExecuteSQL(oTools.Native, (sQuery), out sOutput, out sErrMsg);
+                iRet = oTools.ExecuteSQL(oTools.Native, (sQuery), ref sOutput, ref sErrMsg);
                 if (iRet != 1)
                     throw new System.Exception ("Failed to remove the referred document.");
                 
@@ -1421,7 +1421,7 @@ namespace CertificationBreakdownStructure
             {
 
                 Document.DocumentTools oDocTools = new Document.DocumentTools(ref oTools);
-                iRet = oDocTools.IsDocumentExists(iDocId, out bExists, out sErrMsg);
+                iRet = oDocTools.IsDocumentExists(iDocId, ref bExists, ref sErrMsg);
                 if (iRet != 1)
                 {
                     MessageBox.Show(sErrMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1436,7 +1436,7 @@ namespace CertificationBreakdownStructure
                     return;
 				}
 
-                iRet = oDocTools.View(iDocId, out sErrMsg);
+                iRet = oDocTools.View(iDocId, ref sErrMsg);
                 if (iRet != 1)
                 {
                     MessageBox.Show(sErrMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1459,12 +1459,12 @@ namespace CertificationBreakdownStructure
 
         private void FillRelatedItems()
         {
-            Shared.Tools oTempTools = new Tools(ref oTools);
+            Tools oTempTools = new Tools(ref oTools);
             int iRet = -1;
             string sErr = string.Empty;
             // This replaces oDsItemDocs entirely. Adding and removing documents later work on its
             // Tables[0].
-            iRet = oTempTools.GetItemRelatedDocuments(iNodeID, out oDsItemDocs, out sErr);
+            iRet = oTempTools.GetItemRelatedDocuments(iNodeID, ref oDsItemDocs, ref sErr);
             if (iRet != -1)
             {
                 if (oDsItemDocs != null && oDsItemDocs.Tables.Count > 0)

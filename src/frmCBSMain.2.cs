@@ -106,7 +106,7 @@ namespace CertificationBreakdownStructure
                 // A missing or non-numeric config value falls back to a limit of 5 recent items.
                 try
                 {
-                    iMaxCount = Convert.ToInt32(oTools.get_SysConfigData(Tools.SysConfig_FieldName.CBS_RECENTLIST_COUNT));
+                    iMaxCount = Convert.ToInt32(oTools.get_SysConfigData(Shared.Tools.SysConfig_FieldName.CBS_RECENTLIST_COUNT));
                 }
                 catch
                 {

@@ -6,9 +6,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Nucleus_GateWay;
-using CONTROLS;
 using Shared;
-using WorkFlow.BusinessLogic;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
@@ -16,7 +14,6 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList;
 using FileManager;
 using WMsg;
-using ArchivePackage;
 using DevExpress.XtraNavBar;
 
 #endregion

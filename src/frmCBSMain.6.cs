@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList.Nodes;
 using Shared;
 using WSecurity;
-using Shared.NucleusEnumerators;
+using static Shared.NucleusEnumerators;
 using WMsg;
 using Utilities;
 using DevExpress.XtraTreeList.Columns;

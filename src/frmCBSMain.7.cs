@@ -7,11 +7,7 @@ using Shared;
 using WSecurity;
 using WMsg;
 using DevExpress.XtraTreeList;
-using WIR;
 using DevExpress.XtraNavBar;
-using WBS;
-using WBS.BusinessLogics.General;
-using WLogger;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms.VisualStyles;
 using DevExpress.XtraTreeList.Nodes;
@@ -19,7 +15,6 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 
-using Nucleus;
 namespace CertificationBreakdownStructure
 {
     public partial class frmCBSMain : Form
@@ -181,7 +176,7 @@ namespace CertificationBreakdownStructure
                 iSearchCurrentId = xtlLevels.Selection.Count > 0 ? xtlLevels.Selection[0].Id : 0;
                 iSearchItemsFound = 0;
                 iSearchStartId = iSearchCurrentId;
-                if (iActiveView == (int)CBSView.Tree)
+                if (iActiveView == (int)CBSViews.Tree)
                 {
                     foreach (TreeListColumn oCol in xtlLevels.Columns)
                     {
@@ -199,7 +194,7 @@ namespace CertificationBreakdownStructure
                         }
                     }
                 }
-                else if (iActiveView == (int)CBSView.Grid)
+                else if (iActiveView == (int)CBSViews.Grid)
                 {
                     foreach (GridColumn oCol in gvLevels.Columns)
                     {
@@ -246,15 +241,15 @@ namespace CertificationBreakdownStructure
         private void tsmFind_Click(object sender, EventArgs e)
         {
             eSearchType = SearchType.Next;
-            if (iActiveView == (int)CBSView.Tree) SearchInTree(eSearchType);
-            else if (iActiveView == (int)CBSView.Grid) SearchInGrid(eSearchType);
+            if (iActiveView == (int)CBSViews.Tree) SearchInTree(eSearchType);
+            else if (iActiveView == (int)CBSViews.Grid) SearchInGrid(eSearchType);
         }
 
         private void tsmFindPrevious_Click(object sender, EventArgs e)
         {
             eSearchType = SearchType.Previous;
-            if (iActiveView == (int)CBSView.Tree) SearchInTree(eSearchType);
-            else if (iActiveView == (int)CBSView.Grid) SearchInGrid(eSearchType);
+            if (iActiveView == (int)CBSViews.Tree) SearchInTree(eSearchType);
+            else if (iActiveView == (int)CBSViews.Grid) SearchInGrid(eSearchType);
         }
 
         private void tsmFindClear_Click(object sender, EventArgs e)
@@ -347,7 +342,7 @@ namespace CertificationBreakdownStructure
                     {
                         case "System.String": oDRs = oDsLevels.Tables[0].Select(sSearchKey + " LIKE '" + oTools.CompileSQL(sSrchStr) + "'"); break;
                         default:
-                            if (Tools.IsNumeric(sSrchStr))
+                            if (Shared.Tools.IsNumeric(sSrchStr))
                             {
                                 // In the tree, searching WORK_PERCENT for 0 matches rows whose
                                 // value is NULL instead of rows equal to 0.
@@ -502,7 +497,7 @@ namespace CertificationBreakdownStructure
                     {
                         case "System.String": oDRs = oDsLevels.Tables[0].Select(sSearchKey + " LIKE '" + oTools.CompileSQL(sSrchStr) + "'"); break;
                         default:
-                            if (Tools.IsNumeric(sSrchStr))
+                            if (Shared.Tools.IsNumeric(sSrchStr))
                             {
                                 if (sSrchStr.Contains("."))
                                 {

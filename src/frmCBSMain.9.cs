@@ -14,7 +14,6 @@ using Workflow;
 using Shared;
 using NumberGenerator;
 using Search;
-using Services;
 using ATTACHMENT = Document;
 
 namespace CertificationBreakdownStructure
@@ -43,6 +42,24 @@ namespace CertificationBreakdownStructure
             /// </summary>
             Next = 0,
             Previous,
+        }
+
+        /// <summary>
+        /// Node kinds of the tree, as CBS_LEVELS.NODE_TYPE stores them (0 is a level).
+        /// </summary>
+        enum CBSTreeNodes
+        {
+            Group = 1,
+            Item = 2
+        }
+
+        /// <summary>
+        /// The two views of the breakdown, as iActiveView holds them.
+        /// </summary>
+        enum CBSViews
+        {
+            Tree = 0,
+            Grid = 1
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace CertificationBreakdownStructure
             // Required for Windows Form Designer support
             InitializeComponent();
         }
-        public frmCBSSettings(ref Tools roTools, int iCBSID, Tools.OperationMode oPMode)
+        public frmCBSSettings(ref Shared.Tools roTools, int iCBSID, Tools.OperationMode oPMode)
         {
             InitializeComponent();
             oTools = roTools;

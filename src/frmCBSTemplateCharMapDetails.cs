@@ -16,7 +16,7 @@ namespace CertificationBreakdownStructure
 		{
 			InitializeComponent();
 		}
-		public frmCBSTemplateCharMapDetails(ref  Tools roTools, int riCERT_ICLASS_LINK_ID)
+		public frmCBSTemplateCharMapDetails(ref  Shared.Tools roTools, int riCERT_ICLASS_LINK_ID)
 		{
 			InitializeComponent();
 			oTools = roTools;
@@ -26,7 +26,7 @@ namespace CertificationBreakdownStructure
 		}
 		#endregion
 		#region GLOBAL DECLERATION
-		private Tools oTools;
+		private Shared.Tools oTools;
 		private DataSet oDsHeaderGrid;
 		private DataSet oDsDetailGrid;
 		private string[] sSql;

@@ -12,7 +12,7 @@ namespace CertificationBreakdownStructure
     {
         #region Declarations
 
-        Tools oTools;
+        Shared.Tools oTools;
         string[] sSql;
         string[] sStatus;
         int iRet = -1;
@@ -35,7 +35,7 @@ namespace CertificationBreakdownStructure
         /// oDs is the caller's DataSet. The rows added or changed below appear directly in the
         /// caller's list.
         /// </summary>
-        public frmItemCharEntry(Tools roTools, int riCharId, ref DataSet roDs, NumberGenerator.NumberGen.DBOperation roDBOperation)
+        public frmItemCharEntry(Shared.Tools roTools, int riCharId, ref DataSet roDs, NumberGenerator.NumberGen.DBOperation roDBOperation)
         {
             oTools = roTools;
             iCharId = riCharId;
@@ -62,14 +62,11 @@ namespace CertificationBreakdownStructure
                 CWEIManager oCWEIManager = null;
                 object oObject = null;
 
-                // The CWEIManager constructor returns oTools through an out parameter, so this
-                // replaces the Tools instance passed to the constructor. Message boxes after this
-                // point use the new instance's ApplicationName.
-                oCWEIManager = new CWEIManager(out oTools);
+                oCWEIManager = new CWEIManager(ref oTools);
                 oObject = (object)this;
                 string sCompileErr = string.Empty;
 
-                oCWEIManager.Initialise(Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, out oObject, out sCompileErr);
+                oCWEIManager.Initialise(Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref oObject, ref sCompileErr);
             }
             catch (Exception Ex)
             {
@@ -279,7 +276,7 @@ namespace CertificationBreakdownStructure
                 // renamed.
                 sSql[0] = "*,SELECT  ICHAR_FIELD_NAME   FROM   CBS_ITEM_CHAR_MSTR WHERE     ICHAR_ID = " + iCharId; 
             
-                iRet = oTools.GetData(oTools.Native, sSql, out dsTemp, out sErr);
+                iRet = oTools.GetData(oTools.Native, sSql, ref dsTemp, ref sErr);
                 if (iRet < 0)
                     throw new Exception(sErr);
 
@@ -327,7 +324,7 @@ namespace CertificationBreakdownStructure
                 // example, Text with size 100 gives NVARCHAR(100).
                 sSql[1] = " ALTER TABLE CBS_ITEM_DETAILS ALTER COLUMN " + sFieldName + " " + sFinalDataType;
 
-                iRet = oTools.ExecuteSQL(oTools.Native , sSql , out sStatus , out sErr);
+                iRet = oTools.ExecuteSQL(oTools.Native , sSql , ref sStatus , ref sErr);
                 if (iRet < 0)
                     throw new Exception(sErr);
 
@@ -406,7 +403,7 @@ namespace CertificationBreakdownStructure
 
                 // The id is taken from the NEXT_CBS_ITEM_CHAR_ID counter before any SQL runs. A
                 // failure here stops the add with nothing written.
-                iRet = oTools.GetNextID("NEXT_CBS_ITEM_CHAR_ID" , "CBS_COUNTERS" ,out iCharId_L , out sErr);
+                iRet = oTools.GetNextID("NEXT_CBS_ITEM_CHAR_ID" , "CBS_COUNTERS" ,ref iCharId_L , ref sErr);
                 if(iRet < 0)
                 {
                 	throw new Exception(sErr);
@@ -418,7 +415,7 @@ namespace CertificationBreakdownStructure
                 string sFieldName  = "COL_" + sDataType.Trim() + "_" + iCharId_L.ToString().Trim() ;
               
                 string sDate = string.Empty;
-                iRet = oTools.GetDate(out sDate, out sErr);
+                iRet = oTools.GetDate(ref sDate, ref sErr);
                 if(iRet < 0)
                     throw new Exception(sErr);
 
@@ -439,7 +436,7 @@ namespace CertificationBreakdownStructure
 
 
 
-                iRet = oTools.ExecuteSQL(oTools.Native, sSql, out sStatus, out sErr);
+                iRet = oTools.ExecuteSQL(oTools.Native, sSql, ref sStatus, ref sErr);
                 if (iRet < 0)
                     throw new Exception(sErr);
 

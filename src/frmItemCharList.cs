@@ -18,7 +18,7 @@ namespace CertificationBreakdownStructure
         /// Shared tools handle passed in by the caller; every data, message and log call on this
         /// form goes through it.
         /// </summary>
-        private Tools oTools;
+        private Shared.Tools oTools;
         private string sErr = string.Empty;
         private CSecurity oNewSecurity;
         /// <summary>
@@ -37,7 +37,7 @@ namespace CertificationBreakdownStructure
         /// <summary>
         /// Creates an instance of Items Characteristics
         /// </summary>
-        public frmItemCharList(ref Tools roTools)
+        public frmItemCharList(ref Shared.Tools roTools)
         {
             oTools = roTools;
             this.InitializeComponent();
@@ -46,7 +46,7 @@ namespace CertificationBreakdownStructure
         /// <summary>
         /// Creates an instance of Items Characteristics
         /// </summary>
-        public frmItemCharList(string sView, ref Tools roTools)
+        public frmItemCharList(string sView, ref Shared.Tools roTools)
         {
             // tbtnClose is shown only for the "Classic" view; any other value, including null,
             // hides it.
@@ -237,7 +237,7 @@ namespace CertificationBreakdownStructure
                         try
                         {
                             sSql[0] = "DELETE  FROM CBS_ITEM_CHAR_MSTR WHERE ICHAR_ID =  " + iID;
-                            iResult = oTools.ExecuteSQL(oTools.Native, sSql, out sReturn, out strErrMsg);
+                            iResult = oTools.ExecuteSQL(oTools.Native, sSql, ref sReturn, ref strErrMsg);
                             // Only -1 counts as a failure. On any other result the row is also
                             // removed from the local table, so the tree updates without a requery.
                             if (iResult != -1)
@@ -352,7 +352,7 @@ namespace CertificationBreakdownStructure
                 oTools.Msg(oTools.GetMessage("Loading Data...", 1100136, false));
                 Cursor.Current = Cursors.WaitCursor;
                 sSql[0] = sQlCause[0];
-                iRet = oTools.GetData(oTools.Native, sSql, out oDs, out sErr);
+                iRet = oTools.GetData(oTools.Native, sSql, ref oDs, ref sErr);
 
                 // Any result other than 1 counts as failure. The error is shown and nothing is
                 // bound.

@@ -12,7 +12,7 @@ namespace CertificationBreakdownStructure
 {
     public partial class frmItemClassEntry : Form
     {
-        private Tools oTools;
+        private Shared.Tools oTools;
 
         //this value is 0 for adding records
         //and other than 0 is for editing
@@ -34,14 +34,14 @@ namespace CertificationBreakdownStructure
         /// This constructor leaves the id at 0 and is meant for adding; the one that takes
         /// riItemClassID opens an existing class for editing.
         /// </summary>
-        public frmItemClassEntry(ref Tools roTools, ref DataSet roDs,NumberGenerator.NumberGen.DBOperation rdbOper)
+        public frmItemClassEntry(ref Shared.Tools roTools, ref DataSet roDs,NumberGenerator.NumberGen.DBOperation rdbOper)
         {
             oDs = roDs;
             dbOper = rdbOper;
             oTools = roTools;
             InitializeComponent();
         }
-        public frmItemClassEntry(ref Tools roTools, int riItemClassID,ref DataSet roDs,NumberGenerator.NumberGen.DBOperation rdbOper)
+        public frmItemClassEntry(ref Shared.Tools roTools, int riItemClassID,ref DataSet roDs,NumberGenerator.NumberGen.DBOperation rdbOper)
         {
             iItemClassID = riItemClassID;
             oDs = roDs;
@@ -69,7 +69,7 @@ namespace CertificationBreakdownStructure
                 // The duplicate check excludes this record's own id, so keeping the same name
                 // while changing only the icon is allowed.
                 sSearch = "CBS_ITEM_CLASS_MSTR.CLASS_NAME ='" + oTools.CompileSQL(txtClassName.Text.ToString()) + "' and ITEM_CLASS_ID <> " + iItemClassID;
-                iRetVal = WBizLogics.CAccessGateway.GetCount("CBS_ITEM_CLASS_MSTR", sSearch, ref iCount, ref sErr);
+                iRetVal = (int)WBizLogics.CAccessGateway.GetCount("CBS_ITEM_CLASS_MSTR", sSearch, ref iCount, ref sErr);
                 if ((iCount > 0))
                 {
                     throw new Exception("Class Name already exists.");
@@ -134,7 +134,7 @@ namespace CertificationBreakdownStructure
             try
             {
                 Search = "CBS_ITEM_CLASS_MSTR.CLASS_NAME ='" + oTools.CompileSQL(txtClassName.Text.ToString()) + "'";
-                iRet = WBizLogics.CAccessGateway.GetCount("CBS_ITEM_CLASS_MSTR", Search, ref iCount, ref sErr);
+                iRet = (int)WBizLogics.CAccessGateway.GetCount("CBS_ITEM_CLASS_MSTR", Search, ref iCount, ref sErr);
                 if ((iCount > 0))
                 {
                     throw new Exception("Class Name already exists.");

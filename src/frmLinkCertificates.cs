@@ -33,7 +33,7 @@ namespace CertificationBreakdownStructure
 		
         #region Global Variables
 
-        Tools oTools;
+        Shared.Tools oTools;
 
         DataSet oDsLinkedCert = new DataSet();
         DataSet oDsSelected = new DataSet();
@@ -95,7 +95,7 @@ namespace CertificationBreakdownStructure
         /// </summary>
         /// <param name="roTools"></param>
         /// <param name="roDrClass"></param>
-		public frmLinkCertificates(ref Tools roTools,DataRow roDrClass)
+		public frmLinkCertificates(ref Shared.Tools roTools,DataRow roDrClass)
 		{
             InitializeComponent();
             oTools = roTools;

@@ -18,7 +18,7 @@ namespace CertificationBreakdownStructure
 	{
         #region Variable declaration
         
-        private Tools oTools;
+        private Shared.Tools oTools;
         public DataSet oDsSelectCert = new DataSet();
         private DataSet oDsCert = new DataSet();
         private int iAssign = 0;
@@ -35,7 +35,7 @@ namespace CertificationBreakdownStructure
         /// attached to the class ticked. The DataSet passed in holds the earlier selection and is
         /// replaced when the user selects.
         /// </summary>
-        public frmSelectCertificate(ref Tools roTools,int iClass_Id,ref DataSet coDsCert)
+        public frmSelectCertificate(ref Shared.Tools roTools,int iClass_Id,ref DataSet coDsCert)
         {
             InitializeComponent();
             oTools = roTools;
@@ -48,7 +48,7 @@ namespace CertificationBreakdownStructure
         /// This constructor is for item mode. iNodeId is the item whose existing attachments stay
         /// ticked, and opMode View makes the dialog read-only.
         /// </summary>
-        public frmSelectCertificate(ref Tools roTools, int riAssign, ref DataSet coDsCert, int iNodeId, Tools.OperationMode opMode)
+        public frmSelectCertificate(ref Shared.Tools roTools, int riAssign, ref DataSet coDsCert, int iNodeId, Tools.OperationMode opMode)
         {
             InitializeComponent();
             oTools = roTools;

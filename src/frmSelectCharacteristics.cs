@@ -18,7 +18,7 @@ namespace CertificationBreakdownStructure
         public int iFlag = 0;
         int iClassId = 0;
         MouseEventArgs oMEA;
-        Tools oTools;
+        Shared.Tools oTools;
         DataTable oDt = new DataTable();
         DataTable oDt0 = new DataTable();
         public DataSet coDs;
@@ -35,13 +35,13 @@ namespace CertificationBreakdownStructure
             InitializeComponent();
         }
 
-        public frmSelectCharacteristics(ref Tools roTools)
+        public frmSelectCharacteristics(ref Shared.Tools roTools)
         {
             InitializeComponent();
             oTools = roTools;
         }
 
-        public frmSelectCharacteristics(ref Tools roTools, ref DataSet roDs, int iItemClassId)
+        public frmSelectCharacteristics(ref Shared.Tools roTools, ref DataSet roDs, int iItemClassId)
         {
             InitializeComponent();
             oTools = roTools;
