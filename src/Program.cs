@@ -6,7 +6,7 @@ namespace CertificationBreakdownStructure
     /// <summary>
     /// The host's part: the session from App.config, and the screen that the arguments name.
     /// </summary>
-    static class Program
+    public static class Program
     {
         [STAThread]
         static void Main(string[] args)

@@ -198,7 +198,7 @@ namespace DevExpress.XtraEditors.Repository
                 EditorButton eb = Buttons[i];
                 if (!eb.Visible) continue;
                 var b = new Button { Text = eb.Text, Width = 22, Dock = DockStyle.Right, Enabled = eb.Enabled, TabStop = false, Tag = eb };
-                b.Click += (s, e) => RaiseButton(p, eb);
+                b.Click += (s, e) => { RaiseButton(p, eb); if (!p.IsDisposed && p.TextBox != null && p.TextBox.CanFocus) p.TextBox.Focus(); };
                 p.Controls.Add(b);
             }
             return p;
@@ -310,7 +310,13 @@ namespace DevExpress.XtraEditors.Repository
             Hook(n);
             return n;
         }
-        public override object GetEditorValue(Control editor, object oldValue) { return ((NumericUpDown)editor).Value; }
+        public override object GetEditorValue(Control editor, object oldValue)
+        {
+            var n = (NumericUpDown)editor;
+            decimal d;
+            if (decimal.TryParse(n.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out d)) return Math.Max(n.Minimum, Math.Min(n.Maximum, d));
+            return n.Value;
+        }
     }
 
     /// <summary>A check box cell: toggles between ValueChecked and ValueUnchecked on a click.</summary>

@@ -532,12 +532,14 @@ namespace DevExpress.XtraGrid
             }
             mainView.grid = main;
             DataTable t = BoundTable;
+            main.DataSource = null;
+            sources.Remove(main);
             mainSource.DataSource = dataSource is DataSet ? (object)t : dataSource;
             mainSource.DataMember = "";
-            if (mainView.Columns.Count == 0 && t != null) mainView.PopulateColumns();
-            BuildColumns(mainView, main);
-            if (main.DataSource != mainSource) main.DataSource = mainSource;
             ApplyGrouping(mainView, mainSource);
+            if (mainView.Columns.Count == 0 && t != null) mainView.PopulateColumns();
+            sources[main] = mainSource;
+            BuildColumns(mainView, main);
             BuildDetails(t);
         }
 
@@ -553,6 +555,9 @@ namespace DevExpress.XtraGrid
                 if (ga == 0 && a.GroupIndex != b.GroupIndex) return a.GroupIndex.CompareTo(b.GroupIndex);
                 return a.VisibleIndex != b.VisibleIndex ? a.VisibleIndex.CompareTo(b.VisibleIndex) : a.order.CompareTo(b.order);
             });
+            object src;
+            sources.TryGetValue(g, out src);
+            if (g.DataSource != null) g.DataSource = null;
             g.Columns.Clear();
             foreach (GridColumn c in cols)
             {
@@ -574,7 +579,9 @@ namespace DevExpress.XtraGrid
             g.AutoSizeColumnsMode = view.OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             g.RowHeadersVisible = view.OptionsView.ShowIndicator;
             g.EditMode = view.OptionsBehavior.Editable ? DataGridViewEditMode.EditOnEnter : DataGridViewEditMode.EditProgrammatically;
+            if (src != null) g.DataSource = src;
         }
+        private readonly Dictionary<DataGridView, object> sources = new Dictionary<DataGridView, object>();
         private static void ApplyGrouping(GridView view, BindingSource bs)
         {
             var groups = new List<GridColumn>();
@@ -588,6 +595,7 @@ namespace DevExpress.XtraGrid
         private readonly List<KeyValuePair<GridLevelNode, BindingSource>> details = new List<KeyValuePair<GridLevelNode, BindingSource>>();
         private void BuildDetails(DataTable t)
         {
+            foreach (var kv in details) foreach (var k in new List<DataGridView>(sources.Keys)) if (sources[k] == kv.Value) sources.Remove(k);
             details.Clear();
             var levels = new List<GridLevelNode>();
             if (t != null) foreach (GridLevelNode n in LevelTree.Nodes) if (n.LevelTemplate is GridView && t.ChildRelations.Contains(n.RelationName ?? "")) levels.Add(n);
@@ -614,8 +622,8 @@ namespace DevExpress.XtraGrid
                 var g = NewGrid();
                 g.Dock = DockStyle.Fill; g.Tag = view; view.grid = g;
                 if (view.Columns.Count == 0) foreach (DataColumn dc in t.ChildRelations[n.RelationName].ChildTable.Columns) view.Columns.Add(new GridColumn { FieldName = dc.ColumnName, VisibleIndex = view.Columns.Count });
+                sources[g] = bs;
                 BuildColumns(view, g);
-                g.DataSource = bs;
                 var page = new TabPage(string.IsNullOrEmpty(view.ViewCaption) ? n.RelationName : view.ViewCaption);
                 page.Controls.Add(g);
                 tabs.TabPages.Add(page);

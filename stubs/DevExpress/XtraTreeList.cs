@@ -476,8 +476,9 @@ namespace DevExpress.XtraTreeList
         internal TreeListNodes RootNodes { get { return rootNodes; } }
         public TreeListMultiSelection Selection { get; private set; }
         public TreeListNodesIterator NodesIterator { get; private set; }
-        public string KeyFieldName { get; set; }
-        public string ParentFieldName { get; set; }
+        private string keyFieldName, parentFieldName;
+        public string KeyFieldName { get { return keyFieldName; } set { if (keyFieldName != value) { keyFieldName = value; dirty = view != null; } } }
+        public string ParentFieldName { get { return parentFieldName; } set { if (parentFieldName != value) { parentFieldName = value; dirty = view != null; } } }
         public string ImageIndexFieldName { get; set; }
         public string PreviewFieldName { get; set; }
         public object RootValue { get; set; }
@@ -974,15 +975,26 @@ namespace DevExpress.XtraTreeList
             if (ed == null) return;
             Rectangle r = CellBounds(n, c);
             if (r.IsEmpty) return;
-            editor = ed; editNode = n; editColumn = c;
+            editor = ed; editNode = n; editColumn = c; editModified = false;
+            HookModified(ed);
             ed.Bounds = new Rectangle(r.X, r.Y, r.Width, Math.Max(r.Height, ed is ComboBox || ed is NumericUpDown ? ed.Height : r.Height));
             ed.KeyDown += Editor_KeyDown;
+            foreach (Control k in ed.Controls) k.KeyDown += Editor_KeyDown;
             ed.Leave += Editor_Leave;
             Controls.Add(ed);
             ed.BringToFront();
             ed.Focus();
             if (ed is TextBox) ((TextBox)ed).SelectAll();
             if (ShownEditor != null) ShownEditor(this, EventArgs.Empty);
+        }
+        private bool editModified;
+        private void HookModified(Control c)
+        {
+            c.TextChanged += (s, e) => { if (c == editor || editor != null && editor.Contains(c)) editModified = true; };
+            if (c is ComboBox) ((ComboBox)c).SelectedIndexChanged += (s, e) => editModified = true;
+            if (c is NumericUpDown) ((NumericUpDown)c).ValueChanged += (s, e) => editModified = true;
+            if (c is CheckBox) ((CheckBox)c).CheckedChanged += (s, e) => editModified = true;
+            foreach (Control k in c.Controls) HookModified(k);
         }
         private void Editor_KeyDown(object sender, KeyEventArgs e)
         {
@@ -1022,11 +1034,13 @@ namespace DevExpress.XtraTreeList
         }
         /// <summary>Writes the open editor's value into the cell and closes it.</summary>
         public void CloseEditor() { CloseEditorCommit(); }
+        /// <summary>Writes the open editor's value into the cell if the user changed it.</summary>
         public void PostEditor()
         {
-            if (editor == null) return;
+            if (editor == null || !editModified) return;
             object nv = editColumn.ColumnEdit != null ? editColumn.ColumnEdit.GetEditorValue(editor, GetNodeValue(editNode, editColumn)) : editor.Text;
             object old = GetNodeValue(editNode, editColumn);
+            editModified = false;
             if (!Equals(Convert.ToString(old), Convert.ToString(nv))) CommitValue(editNode, editColumn, nv);
         }
         private void CloseEditorCommit()
@@ -1358,7 +1372,7 @@ namespace DevExpress.XtraTreeList
             if (hi.HitInfoType == HitInfoType.Button && e.Button == MouseButtons.Left) { hi.Node.Expanded = !hi.Node.Expanded; return; }
             if (e.Button == MouseButtons.Left)
             {
-                bool ctrl = (ModifierKeys & Keys.Control) != 0, shift = (ModifierKeys & Keys.Shift) != 0;
+                bool ctrl = (ModifierKeys & Keys.Control) != 0 || ctrlHeld, shift = (ModifierKeys & Keys.Shift) != 0 || shiftHeld;
                 if (OptionsSelection.MultiSelect && ctrl)
                 {
                     SetFocus(hi.Node, false, true);
@@ -1422,7 +1436,7 @@ namespace DevExpress.XtraTreeList
             UpdateScroll(); Invalidate();
         }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
-        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
+        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); if (editor == null || !editor.ContainsFocus) { ctrlHeld = shiftHeld = false; } Invalidate(); }
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
@@ -1438,8 +1452,18 @@ namespace DevExpress.XtraTreeList
             }
             return base.IsInputKey(keyData);
         }
+        // the modifier keys as this control saw them (Mono may report none during a click without a window manager)
+        private bool ctrlHeld, shiftHeld;
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.ControlKey) ctrlHeld = false;
+            if (e.KeyCode == Keys.ShiftKey) shiftHeld = false;
+            base.OnKeyUp(e);
+        }
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            if (e.KeyCode == Keys.ControlKey) ctrlHeld = true;
+            if (e.KeyCode == Keys.ShiftKey) shiftHeld = true;
             base.OnKeyDown(e);
             if (e.Handled) return;
             EnsureNodes();
