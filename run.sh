@@ -11,6 +11,7 @@ install() {
   local need=()
   command -v mono >/dev/null || need+=(mono-complete)
   command -v Xvfb >/dev/null || need+=(xvfb)
+  command -v xdg-open >/dev/null || need+=(xdg-utils)
   command -v mariadbd >/dev/null || [ -x /usr/sbin/mariadbd ] || need+=(mariadb-server)
   if [ ${#need[@]} -gt 0 ]; then
     apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null

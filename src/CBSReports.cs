@@ -95,6 +95,8 @@ namespace CertificationBreakdownStructure
 
             try
             {               
+                if (GetFileName(ref xlsFilePath, ref sErr) < 0)
+                    return sErr == "" ? 0 : -1;
                 if (BasicDataStatusReport(iCBS_ID, ref oDsCRMS, sLevelCode, ref sErr) < 0)
                     throw new Exception(sErr);
                 if (ReOrganiseData(ref oDsCRMS, sLevelCode, ref sErr) < 0)
@@ -621,11 +623,11 @@ namespace CertificationBreakdownStructure
         private int GetFileName(ref string sFileName, ref string sErr)
         {
             iRet = -1;
-            OpenFileDialog oFSave = null;
+            SaveFileDialog oFSave = null;
 
             try
             {
-                oFSave = new OpenFileDialog();
+                oFSave = new SaveFileDialog();
                 oFSave.Filter = "Excel Files(*.xls*)|*.xls*";
                 if (oFSave.ShowDialog() != DialogResult.Cancel)
                 {

@@ -25,12 +25,50 @@ namespace CertificationBreakdownStructure
             FOOTER
         };
 
+        // Code 39: the nine elements of each character, bar and space in turn, w wide and n narrow;
+        // '*' starts and ends the code.
+        private const string sCode39Chars = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. *";
+        private static readonly string[] saCode39 = {
+            "nnnwwnwnn", "wnnwnnnnw", "nnwwnnnnw", "wnwwnnnnn", "nnnwwnnnw", "wnnwwnnnn", "nnwwwnnnn", "nnnwnnwnw", "wnnwnnwnn", "nnwwnnwnn",
+            "wnnnnwnnw", "nnwnnwnnw", "wnwnnwnnn", "nnnnwwnnw", "wnnnwwnnn", "nnwnwwnnn", "nnnnnwwnw", "wnnnnwwnn", "nnwnnwwnn", "nnnnwwwnn",
+            "wnnnnnnww", "nnwnnnnww", "wnwnnnnwn", "nnnnwnnww", "wnnnwnnwn", "nnwnwnnwn", "nnnnnnwww", "wnnnnnwwn", "nnwnnnwwn", "nnnnwnwwn",
+            "wwnnnnnnw", "nwwnnnnnw", "wwwnnnnnn", "nwnnwnnnw", "wwnnwnnnn", "nwwnwnnnn", "nwnnnnwnw", "wwnnnnwnn", "nwwnnnwnn", "nwnnwnwnn" };
+
         /// <summary>
-        /// Always returns SUCCESS and leaves rsBCFile and rsErr untouched.
+        /// Draws vsBC as a Code 39 barcode into the bitmap file rsBCFile; characters that Code 39
+        /// has no pattern for are left out. Returns SUCCESS, or FAILURE with the message in rsErr.
         /// </summary>
         public CBarcoder.ReturnCodes MakeBarcode(string vsBC, ref string rsBCFile, ref string rsErr)
         {
-            return ReturnCodes.SUCCESS;
+            try
+            {
+                System.Text.StringBuilder sbPattern = new System.Text.StringBuilder();
+                foreach (char c in "*" + vsBC.ToUpperInvariant().Replace("*", "") + "*")
+                    if (sCode39Chars.IndexOf(c) >= 0) sbPattern.Append(saCode39[sCode39Chars.IndexOf(c)]).Append('g');
+                int iWidth = 20;
+                foreach (char c in sbPattern.ToString()) iWidth += c == 'w' ? 6 : 2;
+                using (System.Drawing.Bitmap oBmp = new System.Drawing.Bitmap(iWidth, 60))
+                using (System.Drawing.Graphics oGr = System.Drawing.Graphics.FromImage(oBmp))
+                {
+                    oGr.Clear(System.Drawing.Color.White);
+                    int x = 10, i = 0;
+                    foreach (char c in sbPattern.ToString())
+                    {
+                        // 'g' is the narrow gap between characters; the next character starts on a bar.
+                        if (c == 'g') { x += 2; i = 0; continue; }
+                        if (i++ % 2 == 0) oGr.FillRectangle(System.Drawing.Brushes.Black, x, 5, c == 'w' ? 6 : 2, 50);
+                        x += c == 'w' ? 6 : 2;
+                    }
+                    using (FileStream oFs = new FileStream(rsBCFile, FileMode.Create, FileAccess.Write))
+                        oBmp.Save(oFs, System.Drawing.Imaging.ImageFormat.Bmp);
+                }
+                return ReturnCodes.SUCCESS;
+            }
+            catch (Exception ex)
+            {
+                rsErr = ex.Message;
+                return ReturnCodes.FAILURE;
+            }
         }
 
         /// <summary>

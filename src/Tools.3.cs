@@ -29,7 +29,8 @@ namespace CertificationBreakdownStructure
         /// and printable leaves have LEVEL 2 with LAST_LEVEL 1. CATEGORY marks the branch: 0 is
         /// single documents, 1 is characteristic wise, 2 is class wise and 3 is group wise. TYPE is
         /// 1 only on the MULTIPLE DOCUMENTS root. riCBS_Node_Item_ID is read only by LevelWise, as
-        /// a parent node id, and by ItemWise, as an item id. Print.All ignores it.
+        /// a parent node id, by GroupWise, as a group node id, and by ItemWise, as an item id.
+        /// Print.All ignores it.
         /// </summary>
         public int Get_Cert_Print_Details(int riCBSId, int riCBS_Node_Item_ID, ref DataSet roDsPrint, Print PrintType, ref string rsErr)
         //Function to Get last updated print details.
@@ -151,29 +152,31 @@ namespace CertificationBreakdownStructure
                                             + " '' AS PRINT_STATUS,  CONVERT(VARCHAR(10),CL.NODE_NAME) AS CERT_NAME ,    CONVERT(VARCHAR(10),CL.NODE_NAME) AS DISP_CERT_NAME  "
                                             + " from CBS_NODE_CERTIFICATES  CNC  "
                                             + " INNER JOIN CBS_LEVELS CL ON CNC.NODE_ID=CL.NODE_ID  LEFT OUTER JOIN  CBS_PRINT_DTL CPD ON    CPD.ITEM_CHAR_NODE_ID=CL.NODE_ID "
-                                            + " AND CPD.CERT_ID=CNC.CERT_ID WHERE CNC.CBS_ID= " + riCBSId + " AND  CPD.CATEGORY=3 AND CPD.IS_PRINTED =0 UNION ALL   "
+                                            + " AND CPD.CERT_ID=CNC.CERT_ID AND CPD.CATEGORY=3 WHERE CNC.CBS_ID= " + riCBSId + " AND ISNULL(CPD.IS_PRINTED,0) <> 1 UNION ALL   "
                                             + " select DISTINCT 4000 AS ID,CNC.NODE_ID AS PARENT_ID,	'' AS ITEM_CLASS_ID,CNC.CERT_ID ,  "
                                             + " '' AS CERT_REFERENCE_TYPE,'' AS GROUP_CHAR_ID,  CCM.CERT_CODE, 3 AS CATEGORY,0 AS TYPE, 0 AS PRINTED,1 AS LAST_LEVEL,CONVERT(VARCHAR(10),CNC.NODE_ID) "
                                             + " AS ITEM_CHAR_NODE_ID , 0 AS SELECTED,2 AS LEVEL,CCM.TEMPLATE_FILE_TYPE,CCM.TEMPLATE_FILE_ID, CNC.CBS_ID ,0 AS MAP_STATUS,CPD.ERROR_DESC ,   "
                                             + "  (select case CPD.IS_PRINTED when 1 then 'Printed' when -1 then 'Print Failed' else 'Not Printed' end) as PRINT_STATUS,"
-                                            + " 'LG'+'X'+ CONVERT(VARCHAR(10),CNC.CBS_ID) +'X'+ CONVERT(VARCHAR(10),CNC.CERT_ID) +'X'+ CONVERT(VARCHAR(10),CNC.NODE_ID)+ ' (' + CCM.CERT_CODE + ' )' AS CERT_NAME ,   "
+                                            + " 'LG'+'X'+ CONVERT(VARCHAR(10),CNC.CBS_ID) +'X'+ CONVERT(VARCHAR(10),CNC.CERT_ID) +'X'+ CONVERT(VARCHAR(10),CNC.NODE_ID) AS CERT_NAME ,   "
                                             + " 'LG'+ CONVERT(VARCHAR(10),CNC.CBS_ID) + CONVERT(VARCHAR(10),CNC.CERT_ID) +"
-                                            + " CONVERT(VARCHAR(10),CNC.NODE_ID) AS DISP_CERT_NAME "
+                                            + " CONVERT(VARCHAR(10),CNC.NODE_ID) + ' (' + CCM.CERT_CODE + ' )' AS DISP_CERT_NAME "
                                             + " from CBS_NODE_CERTIFICATES  CNC  "
                                             + " INNER JOIN CBS_CERTIFICATES_MSTR CCM ON   CCM.CERT_ID = CNC.CERT_ID  "
                                             + " INNER JOIN CBS_LEVELS CL ON CNC.NODE_ID=CL.NODE_ID  LEFT OUTER JOIN  CBS_PRINT_DTL CPD ON    CPD.ITEM_CHAR_NODE_ID=CL.NODE_ID "
-                                            + " AND CPD.CERT_ID=CNC.CERT_ID WHERE   CNC.CBS_ID= " + riCBSId + " AND CPD.CATEGORY=3 AND CPD.IS_PRINTED =0 ";
+                                            + " AND CPD.CERT_ID=CNC.CERT_ID AND CPD.CATEGORY=3 WHERE   CNC.CBS_ID= " + riCBSId + " AND ISNULL(CPD.IS_PRINTED,0) <> 1 ";
 
 
                 }
-                else if (PrintType == Tools.Print.LevelWise) // LEVEL WISE (GROUP ONLY)
+                else if (PrintType == Tools.Print.LevelWise || PrintType == Tools.Print.GroupWise) // LEVEL WISE / GROUP WISE (GROUP ONLY)
                 {
                     // LevelWise returns only the group branch under header 400, limited to levels
-                    // whose PARENT_NODE_ID equals riCBS_Node_Item_ID. Both the level rows and the
+                    // whose PARENT_NODE_ID equals riCBS_Node_Item_ID; GroupWise limits it to the
+                    // group whose NODE_ID is riCBS_Node_Item_ID. Both the level rows and the
                     // certificate leaves repeat the same filter, so a level and its leaves are
-                    // kept or dropped together. The rule from Print.All still applies: only
-                    // details with CATEGORY 3 and IS_PRINTED 0 appear, so an already printed level
+                    // kept or dropped together. The rule from Print.All still applies: printed
+                    // certificates (IS_PRINTED 1) are left out, so an already printed level
                     // returns only the header row.
+                    string sNodeFilter = PrintType == Tools.Print.GroupWise ? "CNC.NODE_ID" : "CL.PARENT_NODE_ID";
                     saPrimaryKeys[0] = " *,  select DISTINCT 400 AS ID,NULL AS PARENT_ID,	'' AS ITEM_CLASS_ID,'' AS CERT_ID ,  "
                                             + " '' AS CERT_REFERENCE_TYPE,'' AS GROUP_CHAR_ID,  '' AS CERT_CODE, 3 AS CATEGORY,0 AS TYPE, 0 AS PRINTED,0 AS LAST_LEVEL,"
                                             + " '' AS ITEM_CHAR_NODE_ID , 0 AS SELECTED,0 AS LEVEL,0 AS TEMPLATE_FILE_TYPE,0 AS TEMPLATE_FILE_ID, 0 AS CBS_ID ,0 AS MAP_STATUS,null AS ERROR_DESC ,  "
@@ -183,18 +186,18 @@ namespace CertificationBreakdownStructure
                                             + " '' AS ITEM_CHAR_NODE_ID , 0 AS SELECTED,1 AS LEVEL ,0 AS TEMPLATE_FILE_TYPE,0 AS TEMPLATE_FILE_ID, CNC.CBS_ID ,0 AS MAP_STATUS,null AS ERROR_DESC ,  "
                                             + " '' AS PRINT_STATUS,  CONVERT(VARCHAR(10),CL.NODE_NAME) AS CERT_NAME ,    CONVERT(VARCHAR(10),CL.NODE_NAME) AS DISP_CERT_NAME " 
                                             + " from CBS_NODE_CERTIFICATES  CNC  INNER JOIN CBS_LEVELS CL ON CNC.NODE_ID=CL.NODE_ID  LEFT OUTER JOIN  CBS_PRINT_DTL CPD ON    CPD.ITEM_CHAR_NODE_ID=CL.NODE_ID "
-                                            + " AND CPD.CERT_ID=CNC.CERT_ID WHERE CNC.CBS_ID= " + riCBSId + " AND CL.PARENT_NODE_ID = " + riCBS_Node_Item_ID + " AND  CPD.CATEGORY=3 AND CPD.IS_PRINTED =0 UNION ALL   "
+                                            + " AND CPD.CERT_ID=CNC.CERT_ID AND CPD.CATEGORY=3 WHERE CNC.CBS_ID= " + riCBSId + " AND " + sNodeFilter + " = " + riCBS_Node_Item_ID + " AND ISNULL(CPD.IS_PRINTED,0) <> 1 UNION ALL   "
                                             + " select DISTINCT 4000 AS ID,CNC.NODE_ID AS PARENT_ID,	'' AS ITEM_CLASS_ID,CNC.CERT_ID ,  "
                                             + " '' AS CERT_REFERENCE_TYPE,'' AS GROUP_CHAR_ID,  CCM.CERT_CODE, 3 AS CATEGORY,0 AS TYPE, 0 AS PRINTED,1 AS LAST_LEVEL,CONVERT(VARCHAR(10),CNC.NODE_ID) "
                                             + " AS ITEM_CHAR_NODE_ID , 0 AS SELECTED,2 AS LEVEL,CCM.TEMPLATE_FILE_TYPE,CCM.TEMPLATE_FILE_ID, CNC.CBS_ID ,0 AS MAP_STATUS,CPD.ERROR_DESC ,   "
                                             + " (select case CPD.IS_PRINTED when 1 then 'Printed' when -1 then 'Print Failed' else 'Not Printed' end) as PRINT_STATUS,"
                                             + " 'LG'+'X'+ CONVERT(VARCHAR(10),CNC.CBS_ID) +'X'+ CONVERT(VARCHAR(10),CNC.CERT_ID) +'X'+ CONVERT(VARCHAR(10),CNC.NODE_ID)"
-                                            + " + ' (' + CCM.CERT_CODE + ' )' AS CERT_NAME ,   'LG'+ CONVERT(VARCHAR(10),CNC.CBS_ID) +  " 
-                                            + " CONVERT(VARCHAR(10),CNC.CERT_ID) + CONVERT(VARCHAR(10),CNC.NODE_ID) AS DISP_CERT_NAME "
+                                            + " AS CERT_NAME ,   'LG'+ CONVERT(VARCHAR(10),CNC.CBS_ID) +  " 
+                                            + " CONVERT(VARCHAR(10),CNC.CERT_ID) + CONVERT(VARCHAR(10),CNC.NODE_ID) + ' (' + CCM.CERT_CODE + ' )' AS DISP_CERT_NAME "
                                             + " from CBS_NODE_CERTIFICATES  CNC  "
                                             + " INNER JOIN CBS_CERTIFICATES_MSTR CCM ON   CCM.CERT_ID = CNC.CERT_ID  "
                                             + " INNER JOIN CBS_LEVELS CL ON CNC.NODE_ID=CL.NODE_ID  LEFT OUTER JOIN  CBS_PRINT_DTL CPD ON    CPD.ITEM_CHAR_NODE_ID=CL.NODE_ID "
-                                            + " AND CPD.CERT_ID=CNC.CERT_ID WHERE   CNC.CBS_ID= " + riCBSId + " AND CL.PARENT_NODE_ID = " + riCBS_Node_Item_ID + " AND CPD.CATEGORY=3 AND CPD.IS_PRINTED =0 ";
+                                            + " AND CPD.CERT_ID=CNC.CERT_ID AND CPD.CATEGORY=3 WHERE   CNC.CBS_ID= " + riCBSId + " AND " + sNodeFilter + " = " + riCBS_Node_Item_ID + " AND ISNULL(CPD.IS_PRINTED,0) <> 1 ";
 
 
                 }

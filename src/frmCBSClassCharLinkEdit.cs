@@ -136,8 +136,11 @@ namespace CertificationBreakdownStructure
 
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
-            // The form is only hidden, so the caller can still read isCancel afterwards.
+            // The form is only hidden, so the caller can still read isCancel afterwards. The
+            // dialog result ends ShowDialog the way the owner is enabled again (Mono leaves it
+            // disabled after a bare Hide).
             isCancel = true;
+            DialogResult = DialogResult.Cancel;
             this.Hide();
         }
 
@@ -220,7 +223,7 @@ namespace CertificationBreakdownStructure
                         // from the baseline.
                         if ( Convert.ToInt32(drSelect[0]["ICHAR_ID"]) != Convert.ToInt32(drSelectPrev[0]["ICHAR_ID"]))
                         {
-                            sSql[0] = "*,SELECT COUNT(*) AS CNT FROM CBS_ITEM_DETAILS WHERE ITEM_CLASS_ID=" + Convert.ToInt32(drSelect[0]["ICHAR_ID"]);
+                            sSql[0] = "*,SELECT COUNT(*) AS CNT FROM CBS_ITEM_DETAILS WHERE ITEM_CLASS_ID=" + iClassID;
                             iRet = oTools.GetData(oTools.Native, sSql, ref odsChar, ref sErr);
                             if (iRet == 1)
                             {

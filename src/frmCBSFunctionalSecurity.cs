@@ -920,9 +920,8 @@ namespace CertificationBreakdownStructure
 
                 //// Get the Detail of the given 
                 this.GetExistingGroupSecurity();
-                // Both the group and user security snapshots are read once here. Saves do not
-                // refresh them, so the displayed values reflect what was stored when the form
-                // loaded.
+                // Both the group and user security snapshots are read here, and again after each
+                // save, so the displayed values reflect what is stored.
                 this.GetExistingUserSecuritySettings();
 
                 //// Fill the values for the xtSecuritySettingsList
@@ -1733,6 +1732,11 @@ namespace CertificationBreakdownStructure
                     if (eReturnCode == NucleusEnumerators.ReturnCode_Nucleus.Failure)
                     {
                         MessageBox.Show(sErrorDescription, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
+                    else
+                    {
+                        this.GetExistingGroupSecurity();
+                        this.GetExistingUserSecuritySettings();
                     }
                 }
             }

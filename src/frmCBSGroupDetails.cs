@@ -20,7 +20,7 @@ namespace CertificationBreakdownStructure
         int iNodeID = -1, iParentNodeId = -1, iCBSId = -1, iOrderId = -1, iNodeStatus = -1;
         Tools.OperationMode oMode;
         /// <summary>
-        /// Replaced by the out result of GetNodeCertificateDetails on each refresh.
+        /// Replaced by the result of GetNodeCertificateDetails on each refresh.
         /// </summary>
         System.Data.DataSet oDsNodeCertDetails = new DataSet();
         /// <summary>
@@ -87,8 +87,7 @@ namespace CertificationBreakdownStructure
                 oWEI = new CWEIManager(ref oTools);
                 objMenu = this;
 
-                // objMenu is passed out and overwritten. The form reference assigned above is not
-                // used by this call.
+                // objMenu is passed by ref and may be overwritten by this call.
                 oWEI.Initialise(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref objMenu, ref sMessage);
             }
             catch
@@ -803,9 +802,9 @@ namespace CertificationBreakdownStructure
                 if (oFile.Copy(iFileId, sTempFilePath, ref sErr) < 1)
                     throw new System.Exception (sErr );
 
-                // The copy is opened with the shell's default handler for its extension.
+                // The copy is handed to the system's viewer (xdg-open), which opens it by its type.
                 if (System.IO.File.Exists(sTempFilePath))
-                    System.Diagnostics.Process.Start(sTempFilePath);
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + sTempFilePath.Replace('\\', '/') + "\"");
 
             }
             catch (Exception e)

@@ -1654,8 +1654,8 @@ namespace CertificationBreakdownStructure
 			#region Copying and launching file.
 			try
 			{
-				// The file is copied to the temp folder under its stored file name and opened with
-				// the shell's default handler, so a file of the same name already there is
+				// The file is copied to the temp folder under its stored file name and handed to
+				// the system's viewer (xdg-open), so a file of the same name already there is
 				// overwritten.
 				sDestFile			= System.IO.Path.GetTempPath();
 
@@ -1672,7 +1672,7 @@ namespace CertificationBreakdownStructure
 					throw new Exception(sErr);
 
 				if(System.IO.File.Exists(sDestFile))
-					System.Diagnostics.Process.Start(sDestFile); 
+					System.Diagnostics.Process.Start("xdg-open", "\"" + sDestFile.Replace('\\', '/') + "\"");
 			}
 			catch(Exception err)
 			{

@@ -430,7 +430,7 @@ namespace CertificationBreakdownStructure
                 }
                 else
                 {
-                    psSQL[0] = "*, Select CBS_ID,CBS_REF_NO,CBS_NAME,CH.ORDER_ID,OM.ORDER_DESCRIPTION from CBS_HEADER CH " +
+                    psSQL[0] = "*, Select CBS_ID,CBS_REF_NO,CBS_NAME,CH.ORDER_ID,OM.ORDER_NAME from CBS_HEADER CH " +
                                 " LEFT OUTER JOIN ORDER_MASTER OM ON OM.ORDER_ID = CH.ORDER_ID " +
                                 " Where CBS_ID<>-999 ";
                 }

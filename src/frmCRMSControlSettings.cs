@@ -211,7 +211,7 @@ namespace CertificationBreakdownStructure
                 NumberGenerator.NumberGen frmNumGen = new NumberGenerator.NumberGen(ref oTools);
                 // Any positive return is taken as a selection; zero or negative leaves the current
                 // template unchanged.
-                if (frmNumGen.GetNumGenTemplate(ref iOutKey, ref sOutDesc, ref sOutStructure, ref sErr) > 0)
+                if (frmNumGen.GetNumGenTemplate(ref iOutKey, ref sOutStructure, ref sOutDesc, ref sErr) > 0)
                 {
                     txtCBSNumGen.Tag = iOutKey;
                     txtCBSNumGen.Text = sOutDesc;

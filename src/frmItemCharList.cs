@@ -281,6 +281,7 @@ namespace CertificationBreakdownStructure
 
         private void tbtnClose_Click(object sender, EventArgs e)
         {
+            this.Close();
         }
 
         /// <summary>

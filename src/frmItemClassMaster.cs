@@ -662,7 +662,9 @@ namespace CertificationBreakdownStructure
                 this.sClassName = xtClass.Selection[0]["CLASS_NAME"].ToString();
 
                 // Hide ends the modal ShowDialog without disposing the form, so the caller can
-                // still read the chosen values.
+                // still read the chosen values. The dialog result ends it the way the owner is
+                // enabled again (Mono leaves it disabled after a bare Hide).
+                this.DialogResult = DialogResult.OK;
                 this.Hide();
             }
             catch (System.Exception ex)

@@ -220,8 +220,10 @@ namespace CertificationBreakdownStructure
 
 
                 // The form is hidden, not closed, so the caller can read bIsHidden and
-                // oDsSelectCert afterwards.
+                // oDsSelectCert afterwards. The dialog result ends ShowDialog the way the
+                // owner is enabled again (Mono leaves it disabled after a bare Hide).
                 bIsHidden = true;
+                DialogResult = DialogResult.OK;
                 this.Hide();
             }
             catch (Exception exec)
@@ -461,6 +463,7 @@ namespace CertificationBreakdownStructure
         {
             try
             {
+                DialogResult = DialogResult.Cancel;
                 Hide();
             }
             catch (Exception exec)

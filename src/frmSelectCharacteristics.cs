@@ -91,7 +91,9 @@ namespace CertificationBreakdownStructure
                 // are visible through the caller's reference.
                 coDs = oDsMaster;
                 // Hide rather than Close keeps the instance alive so the caller can still read
-                // coDs.
+                // coDs. The dialog result ends ShowDialog the way the owner is enabled again
+                // (Mono leaves it disabled after a bare Hide).
+                DialogResult = DialogResult.OK;
                 Hide();
 
             }

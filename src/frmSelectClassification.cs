@@ -332,7 +332,9 @@ namespace CertificationBreakdownStructure
 				coDs.AcceptChanges();
 
 				// The form is hidden, not closed, so the caller can still read coDs after
-				// ShowDialog returns.
+				// ShowDialog returns. The dialog result ends ShowDialog the way the owner is
+				// enabled again (Mono leaves it disabled after a bare Hide).
+				DialogResult = DialogResult.OK;
 				this.Hide();
 			}
 			catch(Exception exc)
@@ -349,6 +351,24 @@ namespace CertificationBreakdownStructure
 		
 		private void FilterDiscipline()
 		{
+			try
+			{
+				// Filtering waits until SearchClassification has loaded rows.
+				if (oDs == null || oDs.Tables.Count == 0 || oDs.Tables[0].Rows.Count == 0) return;
+
+				if (tsmcbLookFor.Text.Contains("|"))
+				{
+					MessageBox.Show(WMsg.MsgManager.GetMessage("M_2420"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					return;
+				}
+				// A prefix match on the class name; empty text shows every class again.
+				oDs.Tables[0].DefaultView.RowFilter = tsmcbLookFor.Text == "" ? "" : "CLASS_NAME LIKE '" + oTools.CompileSQL(tsmcbLookFor.Text) + "%'";
+				xtlDiscipline.DataSource = oDs.Tables[0].DefaultView;
+				xtlDiscipline.Refresh();
+			}
+			catch (Exception)
+			{
+			}
 		}
 		private void frmSelectDiscipline_Load(object sender, System.EventArgs e)
 		{
@@ -590,7 +610,20 @@ namespace CertificationBreakdownStructure
 
 		private void tsmbtnClear_Click(object sender, System.EventArgs e)
 		{
-			
+			try
+			{
+				tsmcbLookFor.Text = "";
+				FilterDiscipline();
+			}
+			catch (Exception exc)
+			{
+				try
+				{
+					oTools.ErrorLog(exc.ToString(), exc.Message, "", this.Name, "Search");
+				}
+				catch
+				{}
+			}
 		}
 
 		private void xtlDiscipline_FocusedNodeChanged(object sender, DevExpress.XtraTreeList.FocusedNodeChangedEventArgs e)

@@ -234,7 +234,7 @@ namespace DevExpress.XtraNavBar
             var liveGroups = new HashSet<NavBarGroup>();
             var liveLinks = new HashSet<NavBarItemLink>();
             Point scroll = AutoScrollPosition;
-            int y = scroll.Y, w = Math.Max(60, ClientSize.Width);
+            int y = scroll.Y, w = Math.Max(60, ClientSize.Width - (AutoScrollMinSize.Height > ClientSize.Height ? SystemInformation.VerticalScrollBarWidth : 0));
             foreach (NavBarGroup g in Groups)
             {
                 liveGroups.Add(g);
@@ -274,7 +274,9 @@ namespace DevExpress.XtraNavBar
             }
             foreach (var g in new List<NavBarGroup>(headers.Keys)) if (!liveGroups.Contains(g)) { Controls.Remove(headers[g]); headers[g].Dispose(); headers.Remove(g); }
             foreach (var k in new List<NavBarItemLink>(labels.Keys)) if (!liveLinks.Contains(k)) { Controls.Remove(labels[k]); labels[k].Dispose(); labels.Remove(k); }
+            bool wasTall = AutoScrollMinSize.Height > ClientSize.Height;
             AutoScrollMinSize = new Size(0, y - scroll.Y);
+            if (wasTall != (AutoScrollMinSize.Height > ClientSize.Height)) { ResumeLayout(); UpdateLayout(); return; }
             ResumeLayout();
         }
         protected override void OnResize(EventArgs e) { base.OnResize(e); UpdateLayout(); }

@@ -900,9 +900,16 @@ namespace DevExpress.XtraTreeList
                 anchor = node;
             }
             Invalidate();
-            if (old != node && raise) RaiseFocusChange(old, node);
-            if (selChanged && SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+            raising++;
+            try
+            {
+                if (old != node && raise) RaiseFocusChange(old, node);
+                if (selChanged && SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+            }
+            finally { raising--; }
         }
+        // >0 while this tree raises its focus/selection events: a handler's node.Selected = true leaves a single selection where the user put it
+        private int raising;
         private void RaiseFocusChange(TreeListNode old, TreeListNode node)
         {
             if (FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(old, node));
@@ -915,7 +922,7 @@ namespace DevExpress.XtraTreeList
             if (value == Selection.list.Contains(node)) return;
             if (value)
             {
-                if (!OptionsSelection.MultiSelect) { SetFocus(node, true, true); return; }
+                if (!OptionsSelection.MultiSelect) { if (raising == 0) SetFocus(node, true, true); return; }
                 Selection.list.Add(node);
             }
             else Selection.list.Remove(node);
@@ -951,7 +958,8 @@ namespace DevExpress.XtraTreeList
         private bool CanEdit(TreeListNode n, TreeListColumn c)
         {
             if (n == null || c == null || !OptionsBehavior.Editable || !Enabled) return false;
-            if (!c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly) return false;
+            // a read-only column still opens a plain button edit (read-only text, its buttons work)
+            if (!c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly && !(c.ColumnEdit != null && c.ColumnEdit.GetType() == typeof(RepositoryItemButtonEdit))) return false;
             if (c.ColumnEdit is RepositoryItemProgressBar) return false;
             return true;
         }
@@ -973,6 +981,7 @@ namespace DevExpress.XtraTreeList
             object v = GetNodeValue(n, c);
             Control ed = item != null ? item.CreateEditor(v) : new TextBox { Text = v == null || v is DBNull ? "" : Convert.ToString(v) };
             if (ed == null) return;
+            if (c.OptionsColumn.ReadOnly && ed is ButtonEditPanel) ((ButtonEditPanel)ed).TextBox.ReadOnly = true;
             Rectangle r = CellBounds(n, c);
             if (r.IsEmpty) return;
             editor = ed; editNode = n; editColumn = c; editModified = false;

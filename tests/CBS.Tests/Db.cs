@@ -48,8 +48,8 @@ namespace CBS.Tests
         public static int Node(int iCbs, int iParent, int iType, string sCode, string sName, int iLinkRefType = 0, int iNodeId = 0)
         {
             if (iNodeId == 0) iNodeId = NextId("NEXT_NODE_ID");
-            Query("INSERT INTO CBS_LEVELS (CBS_LEVELS_ID, NODE_ID, CBS_ID, PARENT_NODE_ID, NODE_CODE, NODE_NAME, NODE_TYPE, NODE_STRING, LINK_REF_TYPE, SL_NO, PROGRESS_PERCENTAGE) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p5, @p7, 1, 0)",
-                NextId("NEXT_CBS_LEVELS_ID"), iNodeId, iCbs, iParent, sCode, sName, iType, iLinkRefType);
+            Query("INSERT INTO CBS_LEVELS (CBS_LEVELS_ID, NODE_ID, CBS_ID, PARENT_NODE_ID, NODE_CODE, NODE_NAME, NODE_TYPE, NODE_STRING, LINK_REF_TYPE, SL_NO, PROGRESS_PERCENTAGE, NODE_LEVEL_NO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p5, @p7, 1, 0, @p8)",
+                NextId("NEXT_CBS_LEVELS_ID"), iNodeId, iCbs, iParent, sCode, sName, iType, iLinkRefType, sCode.Split('.').Length);
             return iNodeId;
         }
 
@@ -60,7 +60,7 @@ namespace CBS.Tests
             riCertId = NextId("NEXT_CERT_ID");
             Query("INSERT INTO CBS_ITEM_CLASS_MSTR (ITEM_CLASS_ID, CLASS_NAME) VALUES (@p0, @p1)", iClass, "Class" + iClass);
             Query("INSERT INTO CBS_CERTIFICATES_MSTR (CERT_ID, CERT_CODE, CERT_NAME) VALUES (@p0, @p1, @p1)", riCertId, "C" + riCertId);
-            Query("INSERT INTO CBS_CERTIFICATE_ICLASS_LINK (CERT_ICLASS_LINK_ID, ITEM_CLASS_ID, CERT_ID, CERT_REFERENCE_TYPE, WEIGHTAGE) VALUES (@p0, @p1, @p2, 0, @p3)",
+            Query("INSERT INTO CBS_CERTIFICATE_ICLASS_LINK (CERT_ICLASS_LINK_ID, ITEM_CLASS_ID, CERT_ID, CERT_REFERENCE_TYPE, SEQUENCE_NO, WEIGHTAGE) VALUES (@p0, @p1, @p2, 0, 1, @p3)",
                 NextId("NEXT_CERT_ICLASS_LINK_ID"), iClass, riCertId, iWeight);
             return iClass;
         }

@@ -5,6 +5,9 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 
+// The forms of one process share Mono's windowing driver: UI tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CBS.Tests
 {
     /// <summary>
@@ -64,6 +67,19 @@ namespace CBS.Tests
 
         public static void Close(Form f, DialogResult rResult) { f.DialogResult = rResult; f.Close(); }
 
+        /// <summary>The next modal window is an open or save file dialog: sFile is typed as its file name and its Open/Save button clicked (null: Cancel is clicked).</summary>
+        public static void File(string sFile)
+        {
+            Next(f =>
+            {
+                FileDialog d = f.GetType().Name == "DialogForm" ? Get<CommonDialog>(f, "owner") as FileDialog : null;
+                if (d == null) { unexpected.Add("expected a file dialog, got " + Describe(f)); f.Close(); return; }
+                if (sFile == null) { Get<Button>(d, "cancelButton").PerformClick(); return; }
+                Get<ComboBox>(d, "fileNameComboBox").Text = sFile;
+                Get<Button>(d, "openSaveButton").PerformClick();
+            });
+        }
+
         /// <summary>A private field of a form or control, such as one of its controls.</summary>
         public static T Get<T>(object owner, string sName)
         {
@@ -81,6 +97,26 @@ namespace CBS.Tests
             MethodInfo mi = owner.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
             try { return mi.Invoke(owner, args); }
             catch (TargetInvocationException ex) { ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
+        }
+
+        /// <summary>A left click in the middle of a tree's cell (mouse down and up there), as a user clicks it.</summary>
+        public static void ClickCell(DevExpress.XtraTreeList.TreeList tree, DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Columns.TreeListColumn column)
+        {
+            tree.MakeNodeVisible(node);
+            System.Drawing.Rectangle r = tree.GetCellBounds(node, column);
+            if (!r.IsEmpty && (r.X < 0 || r.Right > tree.ClientSize.Width - 20))
+            {
+                // a column off to the side: drag the tree's horizontal scroll bar to it
+                HScrollBar hsb = Get<HScrollBar>(tree, "hsb");
+                int v = Math.Max(hsb.Minimum, Math.Min(hsb.Maximum - hsb.LargeChange + 1, hsb.Value + r.X - 40));
+                hsb.Value = v;
+                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(hsb, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, v) });
+                r = tree.GetCellBounds(node, column);
+            }
+            if (r.IsEmpty) throw new InvalidOperationException("cell " + column.FieldName + " is not on the screen");
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string sMethod in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(Control).GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
         }
 
         /// <summary>Lets the message loop run until cond holds (or a few seconds pass).</summary>
@@ -122,7 +158,12 @@ namespace CBS.Tests
                 if (sText != null) Messages.Add(sText);
                 if (handlers.Count == 0) { unexpected.Add(Describe(f)); f.Close(); continue; }
                 Action<Form> h = handlers.Dequeue();
-                f.BeginInvoke(new Action(() => h(f)));
+                f.BeginInvoke(new Action(() =>
+                {
+                    // a handler that fails (an assertion on the dialog) fails the test instead of leaving the dialog open
+                    try { h(f); }
+                    catch (Exception ex) { unexpected.Add("handler of " + Describe(f) + " failed: " + ex.Message); if (!f.IsDisposed && f.Visible) f.Close(); }
+                }));
             }
         }
     }

@@ -386,16 +386,11 @@ namespace Shared
             return 1;
         }
 
-        /// <summary>Whether a program for the file type is installed (by its usual command on the PATH).</summary>
+        /// <summary>Whether a program for the file type is installed: Word and Excel are served by the AppLink stand-ins; others by their usual command on the PATH.</summary>
         public bool Is_ApplicationExists(ExternalApplication eApp)
         {
-            string[] sNames;
-            switch (eApp)
-            {
-                case ExternalApplication.MSWord: sNames = new string[] { "libreoffice", "soffice", "abiword", "winword.exe" }; break;
-                case ExternalApplication.MSExcel: sNames = new string[] { "libreoffice", "soffice", "gnumeric", "excel.exe" }; break;
-                default: sNames = new string[] { "librecad", "acad.exe" }; break;
-            }
+            if (eApp == ExternalApplication.MSWord || eApp == ExternalApplication.MSExcel) return true;
+            string[] sNames = new string[] { "librecad", "acad.exe" };
             string sPath = Environment.GetEnvironmentVariable("PATH") ?? "";
             foreach (string sDir in sPath.Split(Path.PathSeparator))
                 foreach (string sName in sNames)

@@ -59,7 +59,7 @@ namespace StandIn
         /// <summary>Hides the named columns (keys the user need not read).</summary>
         public void Hide(params string[] sColumns)
         {
-            HandleCreated += delegate
+            Grid.DataBindingComplete += delegate
             {
                 foreach (string s in sColumns)
                     if (Grid.Columns.Contains(s)) Grid.Columns[s].Visible = false;
