@@ -142,6 +142,7 @@ namespace CBS.Tests
         {
             int iClass = Db.ClassWithCertificate(out riCertId);
             int iChar = Db.NextId("NEXT_CBS_ITEM_CHAR_ID");
+            Db.Query("ALTER TABLE CBS_ITEM_DETAILS ADD COLUMN TAG" + iChar + " VARCHAR(128)");
             Db.Query("INSERT INTO CBS_ITEM_CHAR_MSTR (ICHAR_ID, ICHAR_NAME, ICHAR_FIELD_NAME) VALUES (@p0, @p1, @p1)", iChar, "TAG" + iChar);
             Db.Query("INSERT INTO CBS_ICHAR_ICLASS_LINK (CLASS_CHAR_LINK_ID, ITEM_CLASS_ID, ICHAR_ID, SEQUENCE_NO) VALUES (@p0, @p1, @p2, 1)",
                 Db.NextId("NEXT_CLASS_CHAR_LINK_ID"), iClass, iChar);
