@@ -293,5 +293,28 @@ namespace CBS.Tests
                 Assert.True(Ui.Get<ToolStripButton>(f, "tsbNew").Enabled);
             });
         }
+    
+
+        [Fact]
+        public void Closing_while_editing_asks_to_save_and_Yes_releases_the_lock()
+        {
+            int iRoot;
+            int iCbs = Db.NewCbs(out iRoot);
+            Ui.Run(() =>
+            {
+                frmCBSMain f = (frmCBSMain)Program.CreateScreen(ref Db.Session, new[] { iCbs.ToString() });
+                f.WindowState = FormWindowState.Maximized;
+                f.Show();
+                Ui.Get<ToolStripButton>(f, "tsbEdit").PerformClick();
+                Ui.Get<ToolStripButton>(f, "tsbMinimize").PerformClick();
+                Assert.False(f.Visible);
+                Ui.Get<ToolStripButton>(f, "tsbRestore").PerformClick();
+                Assert.True(f.Visible);
+                Ui.Answer(DialogResult.Yes);
+                Ui.Get<ToolStripButton>(f, "tsbClose").PerformClick();
+                Assert.True(f.IsDisposed || !f.Visible);
+            });
+            Assert.Equal("", LockedBy(iCbs));
+        }
     }
 }
