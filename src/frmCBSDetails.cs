@@ -159,6 +159,7 @@ namespace CertificationBreakdownStructure
                     System.Windows.Forms.MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_2020"), 2100109, false),
                                                          oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     UIOperations.ExplorerViewOperations(UIOperations.ExpViewOprTypes.CmdBarRefresh);
+                    DialogResult = DialogResult.OK;
                     this.Hide();
                 }
             }
@@ -263,6 +264,7 @@ namespace CertificationBreakdownStructure
                 System.Windows.Forms.MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_4372"), 2100110, false),
                                                     oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 UIOperations.ExplorerViewOperations(UIOperations.ExpViewOprTypes.CmdBarRefresh);
+                DialogResult = DialogResult.OK;
                 this.Hide();
             }
             catch (Exception exc)

@@ -901,6 +901,7 @@ namespace CertificationBreakdownStructure
                         else if (eRes == DialogResult.Cancel)
                         {
                             e.Cancel = true;
+                            iValidateClosing_AlreadyDone = 0;
                             return;
                         }
                         UIOperations.Close(this.Text, this);

@@ -426,7 +426,8 @@ namespace CertificationBreakdownStructure
                 oNewSecurity = new CSecurity(ref oTools);
                 oCBSSecTools = new SecurityTools(ref oTools);
                 // Rights are only fetched for an existing CBS. For a new CBS, bRightsRetrived
-                // stays false, so EnableDisableObjects keeps Edit and New disabled.
+                // stays false until the New dialog has created it, so EnableDisableObjects keeps
+                // Edit and New disabled.
                 if (iCBS_ID > 0)
                 {
                     bool bRight = oCBSSecTools.GetCBSRights(iCBS_ID, oTools.LoginName, ref sMessage);
@@ -541,6 +542,11 @@ namespace CertificationBreakdownStructure
             // named in a branch stays off for that mode.
             EnableDisableItems(false);
 
+            // Rights forgotten by Clear (or never read for a new CBS) are read again for the
+            // CBS loaded next: a new one, one opened or one from the recent list.
+            string sMessage = string.Empty;
+            if (bRightsRetrived == false && iCBS_ID > 0)
+                bRightsRetrived = oCBSSecTools.GetCBSRights(iCBS_ID, oTools.LoginName, ref sMessage);
 
             // Without retrieved rights, only Edit and New are changed here. All other items were
             // already cleared by EnableDisableItems(false).

@@ -654,6 +654,7 @@ namespace CertificationBreakdownStructure
 
         private void tsbtnCancel_Click(object sender, EventArgs e)
         {
+            DialogResult = DialogResult.Cancel;
             this.Hide();
         }
 
@@ -714,6 +715,7 @@ namespace CertificationBreakdownStructure
                     // Imported rows keep their source row state. AcceptChanges marks them
                     // Unchanged for the caller.
                     coDs.AcceptChanges();
+                    DialogResult = DialogResult.OK;
                     this.Hide();
                 }
             }
@@ -734,9 +736,11 @@ namespace CertificationBreakdownStructure
         {
             try
             {
-                // The close is cancelled and the form only hidden, so the instance and coDs stay
-                // available to the caller after the user closes the dialog.
-                e.Cancel = true;
+                // The form is only hidden, so the instance and coDs stay available to the caller
+                // after the user closes the dialog. Shown modeless, the close is cancelled; a modal
+                // dialog is not disposed by its close, which ends ShowDialog the way the owner is
+                // enabled again (Mono leaves it disabled after a cancelled close).
+                e.Cancel = !this.Modal;
                 this.Hide();
             }
             catch

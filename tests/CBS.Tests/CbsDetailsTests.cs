@@ -105,6 +105,8 @@ namespace CBS.Tests
                     Ui.Get<Button>(d, "btnOK").PerformClick();
                 });
                 frmCBSMain f = Start();
+                Assert.True(f.Enabled, "the dialog left the main window disabled");
+                Assert.True(Ui.Get<ToolStripButton>(f, "tsbRefresh").Enabled);
                 int iCbs = Convert.ToInt32(Db.Scalar("SELECT CBS_ID FROM CBS_HEADER WHERE CBS_REF_NO=@p0", sRef));
                 Assert.True(iCbs > 0, string.Join(" | ", Ui.Messages));
                 DataRow header = Db.Query("SELECT * FROM CBS_HEADER WHERE CBS_ID=@p0", iCbs).Rows[0];
@@ -166,6 +168,7 @@ namespace CBS.Tests
                     Ui.Get<Button>(d, "btnOK").PerformClick();
                 });
                 Ui.Get<ToolStripButton>(f, "tsbMoreInfo").PerformClick();
+                Assert.True(f.Enabled, "the dialog left the main window disabled");
                 Assert.Equal("Renamed", Ui.Get<TextBox>(f, "txtCBSName").Text);
                 Assert.Equal("ORD-001", Ui.Get<TextBox>(f, "txtOrderNo").Text);
 
@@ -225,6 +228,8 @@ namespace CBS.Tests
                     if (s.Visible) Ui.Get<ToolStripButton>(s, "tsbtnCancel").PerformClick();
                 });
                 Ui.Get<ToolStripSplitButton>(f, "tsbOpen").PerformButtonClick();
+                Assert.True(f.Enabled, "the search left the main window disabled");
+                Assert.True(Ui.Get<ToolStripButton>(f, "tsbEdit").Enabled);
                 Assert.Equal(new[] { 2, 1, 2 }, new[] { iFound, iByOrder, iByName });
                 Assert.Equal(sKey + "-B", Ui.Get<TextBox>(f, "txtCBSName").Text);
                 Assert.NotNull(Ui.Get<TreeList>(f, "xtlLevels").FindNodeByFieldValue("NODE_ID", iOther));
@@ -233,6 +238,9 @@ namespace CBS.Tests
                 // A new empty main window offers it in the tsbOpen drop-down.
                 Ui.Next<frmCBSDetails>(d => Ui.Get<Button>(d, "btnCancel").PerformClick());
                 frmCBSMain g = Start();
+                Ui.Next<frmCBSSearch>(s => Ui.Get<ToolStripButton>(s, "tsbtnCancel").PerformClick());
+                Ui.Get<ToolStripSplitButton>(g, "tsbOpen").PerformButtonClick();
+                Assert.True(g.Enabled, "the search left the main window disabled");
                 ToolStripItem recent = null;
                 foreach (ToolStripItem item in Ui.Get<ToolStripSplitButton>(g, "tsbOpen").DropDownItems)
                     if (item.Tag.ToString() == iCbs2.ToString()) recent = item;
@@ -309,11 +317,27 @@ namespace CBS.Tests
             Assert.Equal("admin:1 jsmith:1 mlee:0", string.Join(" ", Array.ConvertAll(users.Select(), r => r[0] + ":" + r[1])));
         }
 
+        /// <summary>In the suite's user picker, checks that the CBS's users come ticked, then ticks just the given logins and presses OK.</summary>
+        static void Tick(Form picker, string sListed, params string[] sLogins)
+        {
+            DataGridView grid = Find<DataGridView>(picker, "dgvRows");
+            string sTicked = "";
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                string sLogin = ((DataRowView)row.DataBoundItem)["LOGIN_NAME"].ToString();
+                if (Equals(row.Cells["CHOSEN"].Value, true)) sTicked += sLogin + " ";
+                row.Cells["CHOSEN"].Value = Array.IndexOf(sLogins, sLogin) >= 0;
+            }
+            Assert.Equal(sListed, sTicked.Trim());
+            Find<Button>(picker, "btnOK").PerformClick();
+        }
+
         [Fact]
-        public void Users_are_added_with_the_picker_and_a_user_s_details_shown()
+        public void Users_are_added_and_taken_off_with_the_picker_and_a_user_s_details_shown()
         {
             int iRoot;
             int iCbs = Db.NewCbs(out iRoot);
+            Db.Query("INSERT INTO CBS_RESOURCES (CBS_ID, LOGIN_NAME, CBS_PERMISSION) VALUES (@p0, 'jsmith', 0)", iCbs);
             Ui.Run(() =>
             {
                 frmCBSMain f = StartEditing(iCbs);
@@ -321,9 +345,10 @@ namespace CBS.Tests
                 {
                     TreeList tl = Ui.Get<TreeList>(u, "xtlCBSUsers");
                     Assert.False(Ui.Get<Button>(u, "btnGetProjectRes").Enabled);
-                    Ui.Next(picker => Pick(picker, "LOGIN_NAME", "mlee"));
+                    Ui.Next(picker => Tick(picker, "admin jsmith", "admin", "mlee"));
                     Ui.Get<Button>(u, "btnUsers").PerformClick();
                     Assert.Equal(2, tl.Nodes.Count);
+                    Assert.Null(tl.FindNodeByFieldValue("LOGIN_NAME", "jsmith"));
                     Ui.Next<Form>(b =>
                     {
                         Assert.Equal("frmBasicDetails", b.Name);
@@ -336,7 +361,8 @@ namespace CBS.Tests
                 });
                 Ui.Get<NavBarItem>(f, "nbiCbsUsers").PerformClick();
             });
-            Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT CBS_PERMISSION FROM CBS_RESOURCES WHERE CBS_ID=@p0 AND LOGIN_NAME='mlee'", iCbs)));
+            DataTable users = Db.Query("SELECT LOGIN_NAME, CBS_PERMISSION FROM CBS_RESOURCES WHERE CBS_ID=@p0 ORDER BY LOGIN_NAME", iCbs);
+            Assert.Equal("admin:1 mlee:0", string.Join(" ", Array.ConvertAll(users.Select(), r => r[0] + ":" + r[1])));
         }
 
         [Fact]

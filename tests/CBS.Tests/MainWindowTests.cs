@@ -56,11 +56,16 @@ namespace CBS.Tests
             int iLevel = Db.Node(iCbs, iRoot, 0, "0001.0001", "Area 1");
             int iCert;
             Db.Item(iCbs, iLevel, "0001.0001.0001", Db.ClassWithCertificate(out iCert), iCert, 0);
+            Db.Query("UPDATE CBS_HEADER SET ORDER_ID=1 WHERE CBS_ID=@p0", iCbs);
             Ui.Run(() =>
             {
                 frmCBSMain f = Open(iCbs);
                 TreeList tree = Ui.Get<TreeList>(f, "xtlLevels");
-                Assert.Equal("T" + iCbs, Ui.Get<TextBox>(f, "txtCBSName").Text);
+                GroupBox header = Ui.Get<GroupBox>(f, "grpProject");
+                Assert.True(header.Visible);
+                foreach (Control c in header.Controls) Assert.True(c.Bottom <= header.Height, c.Name + " is cut off");
+                Assert.Equal("ORD-001", Ui.Get<TextBox>(f, "txtOrderNo").Text);
+                Assert.Equal("T" + iCbs, Ui.Get<TextBox>(f, "txtCBS_NAME").Text);
                 Assert.Equal(3, Count(tree.Nodes));
                 Assert.NotNull(tree.FindNodeByFieldValue("NODE_ID", iLevel));
             });
@@ -93,10 +98,13 @@ namespace CBS.Tests
             {
                 frmCBSMain f = OpenForEdit(iCbs);
                 Assert.Equal("jsmith", LockedBy(iCbs));
-                Assert.Contains("jsmith", Ui.Get<Label>(f, "lblLocked").Text);
+                Label locked = Ui.Get<Label>(f, "lblLocked");
+                Assert.Contains("jsmith", locked.Text);
+                Assert.True(TextRenderer.MeasureText(locked.Text, locked.Font).Width <= locked.Width, "the lock's time is cut off");
                 Assert.False(Ui.Get<ToolStripButton>(f, "tsbSave").Enabled);
                 LinkLabel lnk = Ui.Get<LinkLabel>(f, "lnkReleaseLock");
                 Assert.True(lnk.Visible);
+                Assert.True(locked.Right <= lnk.Left);
                 Ui.Call(f, "lnkReleaseLock_LinkClicked", lnk, null);
                 Assert.Equal("", LockedBy(iCbs));
                 Assert.True(Ui.Get<ToolStripButton>(f, "tsbEdit").Enabled);
@@ -296,7 +304,7 @@ namespace CBS.Tests
     
 
         [Fact]
-        public void Closing_while_editing_asks_to_save_and_Yes_releases_the_lock()
+        public void Closing_while_editing_asks_to_save_again_after_Cancel_and_Yes_releases_the_lock()
         {
             int iRoot;
             int iCbs = Db.NewCbs(out iRoot);
@@ -309,6 +317,9 @@ namespace CBS.Tests
                 Ui.Get<ToolStripButton>(f, "tsbMinimize").PerformClick();
                 Assert.False(f.Visible);
                 Ui.Get<ToolStripButton>(f, "tsbRestore").PerformClick();
+                Assert.True(f.Visible);
+                Ui.Answer(DialogResult.Cancel);
+                Ui.Get<ToolStripButton>(f, "tsbClose").PerformClick();
                 Assert.True(f.Visible);
                 Ui.Answer(DialogResult.Yes);
                 Ui.Get<ToolStripButton>(f, "tsbClose").PerformClick();

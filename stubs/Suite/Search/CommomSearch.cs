@@ -47,8 +47,10 @@ namespace Search
         }
 
         /// <summary>
-        /// User picker (several at once) over USER_MSTR, offering the logins not yet in table 0 of roDs; each picked
-        /// user is added there with ROW_STATUS 'A' and no CBS_PERMISSION. 1, or -1 with rsErr.
+        /// User picker over USER_MSTR, a tick a user, with the users of table 0 of roDs (rows not 'D') ticked when it
+        /// opens. A newly chosen user is added there with ROW_STATUS 'A' and no CBS_PERMISSION; a listed user left unchosen
+        /// is marked 'D' (a row still 'A' simply goes), and one chosen again is 'O' once more. Cancel changes nothing.
+        /// 1, or -1 with rsErr.
         /// </summary>
         public int Get_SelectUsers(ref DataSet roDs, ref string rsErr)
         {
@@ -65,15 +67,31 @@ namespace Search
                 }
                 DataTable oUsers = roDs.Tables[0];
                 DataTable oDt = Db.Query(oTools, "SELECT LOGIN_NAME,USER_NAME FROM USER_MSTR ORDER BY USER_NAME");
-                for (int i = oDt.Rows.Count - 1; i >= 0; i--)
-                    if (oUsers.Select("LOGIN_NAME='" + oDt.Rows[i]["LOGIN_NAME"].ToString().Replace("'", "''") + "'").Length > 0) oDt.Rows.RemoveAt(i);
-                foreach (DataRow oPicked in PickDialog.Pick("Select users", oDt, true))
+                Func<DataRow, DataRow> Listed = oUser =>
                 {
-                    DataRow oRow = oUsers.NewRow();
-                    oRow["LOGIN_NAME"] = oPicked["LOGIN_NAME"];
-                    if (oUsers.Columns.Contains("USER_NAME")) oRow["USER_NAME"] = oPicked["USER_NAME"];
-                    if (oUsers.Columns.Contains("ROW_STATUS")) oRow["ROW_STATUS"] = "A";
-                    oUsers.Rows.Add(oRow);
+                    DataRow[] oRows = oUsers.Select("LOGIN_NAME='" + oUser["LOGIN_NAME"].ToString().Replace("'", "''") + "'");
+                    return oRows.Length > 0 ? oRows[0] : null;
+                };
+                List<DataRow> oPicked = PickDialog.Choose("Select users", oDt, oUser => Listed(oUser) != null && Listed(oUser)["ROW_STATUS"].ToString() != "D");
+                if (oPicked == null) return 1;
+                foreach (DataRow oUser in oDt.Rows)
+                {
+                    DataRow oRow = Listed(oUser);
+                    bool bChosen = oPicked.Contains(oUser);
+                    if (oRow == null && bChosen)
+                    {
+                        oRow = oUsers.NewRow();
+                        oRow["LOGIN_NAME"] = oUser["LOGIN_NAME"];
+                        if (oUsers.Columns.Contains("USER_NAME")) oRow["USER_NAME"] = oUser["USER_NAME"];
+                        oRow["ROW_STATUS"] = "A";
+                        oUsers.Rows.Add(oRow);
+                    }
+                    else if (oRow != null && !bChosen)
+                    {
+                        if (oRow["ROW_STATUS"].ToString() == "A") oUsers.Rows.Remove(oRow);
+                        else oRow["ROW_STATUS"] = "D";
+                    }
+                    else if (oRow != null && oRow["ROW_STATUS"].ToString() == "D") oRow["ROW_STATUS"] = "O";
                 }
                 return 1;
             }

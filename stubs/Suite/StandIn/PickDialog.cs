@@ -89,6 +89,32 @@ namespace StandIn
             }
         }
 
+        /// <summary>
+        /// Shows the table with a tick column (CHOSEN) in front, ticked for the rows that bChosen holds; the user ticks and
+        /// unticks. The ticked rows on OK, null when cancelled.
+        /// </summary>
+        public static List<DataRow> Choose(string sCaption, DataTable oDt, Predicate<DataRow> bChosen)
+        {
+            DataTable oList = oDt.Copy();
+            oList.Columns.Add("CHOSEN", typeof(bool)).SetOrdinal(0);
+            for (int i = 0; i < oDt.Rows.Count; i++) oList.Rows[i]["CHOSEN"] = bChosen(oDt.Rows[i]);
+            using (PickDialog oDlg = new PickDialog(sCaption, oList, false, true))
+            {
+                oDlg.Grid.ReadOnly = false;
+                oDlg.Grid.DataBindingComplete += delegate
+                {
+                    foreach (DataGridViewColumn oColumn in oDlg.Grid.Columns) oColumn.ReadOnly = oColumn.Name != "CHOSEN";
+                };
+                if (oDlg.ShowDialog(Form.ActiveForm) != DialogResult.OK) return null;
+                oDlg.Grid.EndEdit();
+                oDlg.BindingContext[oList].EndCurrentEdit();
+                List<DataRow> oRows = new List<DataRow>();
+                for (int i = 0; i < oDt.Rows.Count; i++)
+                    if (Equals(oList.Rows[i]["CHOSEN"], true)) oRows.Add(oDt.Rows[i]);
+                return oRows;
+            }
+        }
+
         /// <summary>A table holding only the given rows (same columns).</summary>
         public static DataTable Subset(DataTable oDt, List<DataRow> oRows)
         {
