@@ -347,6 +347,9 @@ namespace CertificationBreakdownStructure
             // 
             this.txtSearch.Name = "txtSearch";
             resources.ApplyResources(this.txtSearch, "txtSearch");
+            // Mono lays a tool strip text box out at the width of its text (none at first): the
+            // search box keeps the size given to it.
+            this.txtSearch.TextBox.MinimumSize = this.txtSearch.Size;
             this.txtSearch.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txtSearch_KeyUp);
             // 
             // tSBSearch

@@ -265,6 +265,12 @@ namespace CertificationBreakdownStructure
                     throw new Exception("Failed to get the next ids.");
                 int iPlanNodeId = iNextNodeId;
 
+                // The certificates linked to the class, planned for every item.
+                DataSet oDsLinks = new DataSet();
+                if (oTools.GetData("SELECT L.CERT_ID, L.CERT_REFERENCE_TYPE, L.GROUP_CHAR_ID, C.CERT_CODE FROM CBS_CERTIFICATE_ICLASS_LINK L INNER JOIN CBS_CERTIFICATES_MSTR C ON C.CERT_ID=L.CERT_ID WHERE L.ITEM_CLASS_ID=@p0 ORDER BY L.SEQUENCE_NO",
+                    ref oDsLinks, ref sErr, iClassId) != 1)
+                    throw new Exception(sErr);
+
                 if (oTools.DBTransaction("B", ref sErr) != 1) throw new Exception(sErr);
                 bInTrans = true;
 
@@ -281,6 +287,20 @@ namespace CertificationBreakdownStructure
                         iNextLevelsId + 1 + i, iItemId, iCBS_ID, iPlanNodeId, dtItems.Rows[i]["NODE_CODE"].ToString(), sItemName, sPlanString + "-->" + sItemName, oTools.LoginName, i + 1, iNodeLevelNo + 2);
                     Run("INSERT INTO CBS_ITEM_DETAILS (ITEM_ID,CBS_ID,ITEM_CLASS_ID,ITEM_STATUS,ITEM_PROGRESS,LAST_EDITED_BY,LAST_EDITED_ON) VALUES (@p0,@p1,@p2,0,0,@p3,NOW())",
                         iItemId, iCBS_ID, iClassId, oTools.LoginName);
+                    foreach (DataRow drLink in oDsLinks.Tables[0].Rows)
+                    {
+                        // Category and numbers as the Excel import writes them: 0 a certificate of
+                        // the item (numbered by the item), 2 one of the whole class (reference type 1
+                        // with no group characteristic, numbered by the class), 1 one of a group
+                        // (numbered by the group characteristic).
+                        string sRefType = drLink["CERT_REFERENCE_TYPE"].ToString();
+                        int iCategory = sRefType == "0" ? 0 : (sRefType == "1" && drLink["GROUP_CHAR_ID"].ToString() == "0" ? 2 : 1);
+                        string sKey = iCategory == 0 ? iItemId.ToString() : (iCategory == 2 ? iClassId.ToString() : drLink["GROUP_CHAR_ID"].ToString());
+                        string sPrefix = iCategory == 0 ? "S" : "M";
+                        Run("INSERT INTO CBS_ITEM_CERTIFICATES (ITEM_ID,CBS_ID,ITEM_CLASS_ID,CERT_ID,CERT_STATUS,LAST_EDITED_ON,LAST_EDITED_BY,CERT_CATEGORY,CERT_NO,USER_CERT_NO) VALUES (@p0,@p1,@p2,@p3,0,NOW(),@p4,@p5,@p6,@p7)",
+                            iItemId, iCBS_ID, iClassId, drLink["CERT_ID"], oTools.LoginName, iCategory,
+                            sPrefix + "X" + iCBS_ID + "X" + drLink["CERT_ID"] + "X" + sKey, sPrefix + iCBS_ID + drLink["CERT_ID"] + sKey + " (" + drLink["CERT_CODE"] + ")");
+                    }
                 }
 
                 Run("UPDATE CBS_LEVELS SET SUB_LEVEL_MAX_COUNT=@p0 WHERE NODE_ID=@p1 AND CBS_ID=@p2", iCount, iNodeId, iCBS_ID);

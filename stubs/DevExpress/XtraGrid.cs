@@ -499,6 +499,18 @@ namespace DevExpress.XtraGrid
                 if (gc == null || gc.ColumnEdit == null || gc.ColumnEdit is RepositoryItemCheckEdit) return;
                 e.Value = gc.ColumnEdit.GetDisplayText(e.Value); e.FormattingApplied = true;
             };
+            g.CellPainting += (s, e) =>
+            {
+                // Mono draws a check cell ticked for a bool value only: the check edit's checked value is drawn ticked here.
+                if (e.ColumnIndex < 0 || e.RowIndex < 0) return;
+                var gc = g.Columns[e.ColumnIndex].Tag as GridColumn;
+                var ck = gc == null ? null : gc.ColumnEdit as RepositoryItemCheckEdit;
+                if (ck == null) return;
+                e.PaintBackground(e.ClipBounds, g.Rows[e.RowIndex].Selected);
+                CheckBoxRenderer.DrawCheckBox(e.Graphics, new Point(e.CellBounds.X + (e.CellBounds.Width - 13) / 2, e.CellBounds.Y + (e.CellBounds.Height - 13) / 2),
+                    ck.IsChecked(e.Value) ? System.Windows.Forms.VisualStyles.CheckBoxState.CheckedNormal : System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal);
+                e.Handled = true;
+            };
             g.CurrentCellDirtyStateChanged += (s, e) => { if (g.CurrentCell is DataGridViewCheckBoxCell) g.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             g.CellValueChanged += (s, e) =>
             {

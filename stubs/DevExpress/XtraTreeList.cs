@@ -883,6 +883,7 @@ namespace DevExpress.XtraTreeList
             {
                 CloseEditorCommit();
                 if (focused != null && modified.Contains(focused) && !RunValidateNode(focused)) return;
+                columnErrors.Clear();
             }
             TreeListNode old = focused;
             focused = node;
@@ -1082,6 +1083,8 @@ namespace DevExpress.XtraTreeList
         private bool RunValidateNode(TreeListNode n)
         {
             modified.Remove(n);
+            // the column errors belong to the focused node's edit: a validation sets them anew
+            columnErrors.Clear();
             if (ValidateNode == null) return true;
             var e = new ValidateNodeEventArgs(n);
             ValidateNode(this, e);

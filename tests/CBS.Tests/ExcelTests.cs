@@ -143,7 +143,7 @@ namespace CBS.Tests
                 Assert.Equal("North", items.Rows[0]["XLT_AREA"]);
                 Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CBS_ITEM_CERTIFICATES WHERE ITEM_ID = @p0 AND CERT_ID = @p1", items.Rows[0]["NODE_ID"], iCert)));
                 Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CBS_ITEM_CERTIFICATES WHERE ITEM_ID = @p0", items.Rows[1]["NODE_ID"])));
-                foreach (DataRow r in items.Rows) Assert.NotNull(tree.FindNodeByFieldValue("NODE_ID", r["NODE_ID"]));
+                foreach (DataRow r in items.Rows) Assert.Equal("0", tree.FindNodeByFieldValue("NODE_ID", r["NODE_ID"])["PROGRESS_PERCENTAGE"].ToString());
 
                 // The grouping value became a group under the level, holding both items as references.
                 object oGroup = Db.Scalar("SELECT NODE_ID FROM CBS_LEVELS WHERE CBS_ID = @p0 AND PARENT_NODE_ID = @p1 AND NODE_TYPE = 1 AND UPPER(NODE_NAME) = 'NORTH'", iCbs, iRoot);

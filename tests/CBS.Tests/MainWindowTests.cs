@@ -210,10 +210,17 @@ namespace CBS.Tests
                 TreeList tree = Ui.Get<TreeList>(f, "xtlLevels");
                 Select(f, iLevel);
                 Ui.Call(f, "xtlLevels_Click", tree, EventArgs.Empty);
-                tree.FocusedColumn = Ui.Get<DevExpress.XtraTreeList.Columns.TreeListColumn>(f, "tlcNODE_NAME");
+                var name = Ui.Get<DevExpress.XtraTreeList.Columns.TreeListColumn>(f, "tlcNODE_NAME");
+                tree.FocusedColumn = name;
+                // An empty name marks the Name column; a good name then clears it.
+                tree.ShowEditor();
+                tree.ActiveEditor.Text = " ";
+                Ui.Call(tree.ActiveEditor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.NotEqual("", tree.GetColumnError(name));
                 tree.ShowEditor();
                 tree.ActiveEditor.Text = "New";
-                tree.PostEditor();
+                Ui.Call(tree.ActiveEditor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("", tree.GetColumnError(name));
                 tree.FocusedNode = tree.FindNodeByFieldValue("NODE_ID", iRoot);
             });
             Assert.Equal("New", Db.Scalar("SELECT NODE_NAME FROM CBS_LEVELS WHERE NODE_ID=@p0", iLevel));

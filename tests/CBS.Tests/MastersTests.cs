@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using CertificationBreakdownStructure;
 using System.Data;
+using System.Drawing;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
@@ -62,6 +63,22 @@ namespace CBS.Tests
             Assert.Equal(iClass, Convert.ToInt32(view.GetDataRow(view.GetSelectedRows()[0])["ITEM_CLASS_ID"]));
             Ui.Call(f, "grdClassChar_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             return f;
+        }
+
+        /// <summary>The dark pixels a grid draws inside one of its cells: a ticked box has more than an empty one.</summary>
+        static int Ink(DataGridView grid, int iRow, string sColumn)
+        {
+            grid.ClearSelection();
+            Rectangle r = grid.GetCellDisplayRectangle(grid.Columns[sColumn].Index, iRow, false);
+            using (Bitmap b = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(b, new Rectangle(0, 0, grid.Width, grid.Height));
+                int n = 0;
+                for (int x = r.Left + 2; x < r.Right - 2; x++)
+                    for (int y = r.Top + 2; y < r.Bottom - 2; y++)
+                        if (b.GetPixel(x, y).GetBrightness() < 0.3) n++;
+                return n;
+            }
         }
 
         /// <summary>A 1x1 .ico file (what the icon picker accepts).</summary>
@@ -249,6 +266,16 @@ namespace CBS.Tests
                 DataSet ds = Ui.Get<DataSet>(f, "oDs");
                 Assert.Equal(2, ds.Tables[1].Select("ITEM_CLASS_ID=" + iClass).Length);
                 Assert.Equal(new[] { "M_4372" }, Ui.Messages);
+
+                // The class's Characteristics tab ticks Show as Level (1) for Rating alone.
+                GridView view = Ui.Get<GridView>(f, "gridView1");
+                for (int i = 0; i < view.RowCount; i++)
+                    if (Convert.ToInt32(view.GetDataRow(i)["ITEM_CLASS_ID"]) == iClass) view.FocusedRowHandle = i;
+                DataGridView list = Ui.Get<DataGridView>(Ui.Get<GridView>(f, "gridView2"), "grid");
+                int iLevelRow = -1, iPlainRow = -1;
+                foreach (DataGridViewRow row in list.Rows)
+                    if (Convert.ToInt32(((DataRowView)row.DataBoundItem)["ICHAR_ID"]) == iRating) iLevelRow = row.Index; else iPlainRow = row.Index;
+                Assert.True(Ink(list, iLevelRow, "gc_IS_LEVEL_IN_CBS_TREE") > Ink(list, iPlainRow, "gc_IS_LEVEL_IN_CBS_TREE") + 5, "a 1 is shown unticked");
             });
             Assert.Equal(iRating, Convert.ToInt32(Db.Scalar("SELECT ICHAR_ID FROM CBS_ICHAR_ICLASS_LINK WHERE ITEM_CLASS_ID=@p0 AND IS_LEVEL_IN_CBS_TREE=1", iClass)));
             Assert.Equal(2L, Count("SELECT COUNT(*) FROM CBS_ICHAR_ICLASS_LINK WHERE ITEM_CLASS_ID=@p0", iClass));
@@ -427,8 +454,10 @@ namespace CBS.Tests
                 Assert.Equal(1, Ui.Get<TreeList>(f, "xtChar").Nodes.Count);
 
                 f = Open("classifications");
-                Ui.Get<ToolStripTextBox>(f, "txtSearch").Text = sKey;
-                Click(f, "tSBSearch");
+                ToolStripTextBox txtSearch = Ui.Get<ToolStripTextBox>(f, "txtSearch");
+                Assert.True(txtSearch.Bounds.Width >= 100 && txtSearch.TextBox.Parent != null, "the search box is not shown");
+                txtSearch.Text = sKey;
+                Ui.Call(txtSearch.TextBox, "OnKeyUp", new KeyEventArgs(Keys.Return));
                 Assert.Equal(1, Ui.Get<GridView>(f, "gridView1").RowCount);
             });
         }

@@ -110,6 +110,11 @@ namespace CBS.Tests
             int iRoot, iCert;
             int iCbs = Db.NewCbs(out iRoot);
             int iClass = Db.ClassWithCertificate(out iCert);
+            // a second certificate, one for the whole class (several items, no group characteristic)
+            int iClassCert = Db.NextId("NEXT_CERT_ID");
+            Db.Query("INSERT INTO CBS_CERTIFICATES_MSTR (CERT_ID, CERT_CODE, CERT_NAME) VALUES (@p0, @p1, @p1)", iClassCert, "C" + iClassCert);
+            Db.Query("INSERT INTO CBS_CERTIFICATE_ICLASS_LINK (CERT_ICLASS_LINK_ID, ITEM_CLASS_ID, CERT_ID, CERT_REFERENCE_TYPE, GROUP_CHAR_ID, SEQUENCE_NO, WEIGHTAGE) VALUES (@p0, @p1, @p2, 1, 0, 2, 1)",
+                Db.NextId("NEXT_CERT_ICLASS_LINK_ID"), iClass, iClassCert);
             int iPlan = 0;
             LevelNumbers(iCbs);
             Ui.Run(() =>
@@ -153,6 +158,12 @@ namespace CBS.Tests
                 "JOIN CBS_ITEM_DETAILS D ON D.ITEM_ID=L.NODE_ID WHERE L.PARENT_NODE_ID=@p0 AND L.CBS_ID=@p1 ORDER BY L.SL_NO", iPlan, iCbs);
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal(new object[] { "0001.0001.0002", 2, "T" + iCbs + "-->Plan A-->Pump 2", 3, iClass }, dt.Rows[1].ItemArray);
+            // Each item has the class's certificates, numbered as the Excel import numbers them.
+            int iItem = iPlan + 2;
+            var certs = Db.Query("SELECT CERT_ID, CERT_CATEGORY, CERT_NO, USER_CERT_NO, CERT_STATUS FROM CBS_ITEM_CERTIFICATES WHERE ITEM_ID=@p0 ORDER BY CERT_CATEGORY", iItem);
+            Assert.Equal(2, certs.Rows.Count);
+            Assert.Equal(new object[] { iCert, 0, "SX" + iCbs + "X" + iCert + "X" + iItem, "S" + iCbs + iCert + iItem + " (C" + iCert + ")", 0 }, certs.Rows[0].ItemArray);
+            Assert.Equal(new object[] { iClassCert, 2, "MX" + iCbs + "X" + iClassCert + "X" + iClass, "M" + iCbs + iClassCert + iClass + " (C" + iClassCert + ")", 0 }, certs.Rows[1].ItemArray);
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT SUB_LEVEL_MAX_COUNT FROM CBS_LEVELS WHERE NODE_ID=@p0", iRoot)));
         }
 
