@@ -72,7 +72,11 @@ namespace Search
                     DataRow[] oRows = oUsers.Select("LOGIN_NAME='" + oUser["LOGIN_NAME"].ToString().Replace("'", "''") + "'");
                     return oRows.Length > 0 ? oRows[0] : null;
                 };
-                List<DataRow> oPicked = PickDialog.Choose("Select users", oDt, oUser => Listed(oUser) != null && Listed(oUser)["ROW_STATUS"].ToString() != "D");
+                List<DataRow> oPicked = PickDialog.Choose("Select users", oDt, oUser =>
+                {
+                    DataRow oRow = Listed(oUser);
+                    return oRow != null && oRow["ROW_STATUS"].ToString() != "D";
+                });
                 if (oPicked == null) return 1;
                 foreach (DataRow oUser in oDt.Rows)
                 {
