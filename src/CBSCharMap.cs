@@ -28,7 +28,7 @@ namespace CertificationBreakdownStructure
 		}
 		/// <summary>
 		/// Returns -1 on any exception, with sErr set to the exception message. Returns 1 when the
-		/// pass ends with retVal other than -1, or when a certificate yields no fill rows.
+		/// pass ends with retVal 1, or when a certificate yields no fill rows.
 		/// Otherwise it keeps the initial -1. Any failure inside a category loop breaks that loop,
 		/// so the remaining certificates in the request are not processed.
 		/// </summary>
@@ -186,7 +186,7 @@ namespace CertificationBreakdownStructure
 						retVal=oTools.GetData(oTools.Native,sSql1,ref oDsFetch,ref sErr);
 						if (retVal!=1)
 						{
-							flag=1;
+							flag=-1;
 							break;
 						}
 						// If the query returns no map rows, the certificate gets no values. The
@@ -264,13 +264,13 @@ namespace CertificationBreakdownStructure
 					}//DgChar loop End
 				}//DgChar End
 				//For Category 1
-				else if(oDsCategoryDynamic!=null && oDsCategoryDynamic.Tables.Count>0)
+				if(retVal==1 && flag!=1 && oDsCategoryDynamic!=null && oDsCategoryDynamic.Tables.Count>0)
 				{
 					oDsFetch = null;
-					// Grouped certificates are taken from the distinct rows of the whole request
-					// table, not only the category 1 rows. Here ITEM_CHAR_NODE_ID is read as a
+					// Grouped certificates are taken from the distinct category 1 rows of the
+					// request table. Here ITEM_CHAR_NODE_ID is read as a
 					// GROUP_CHAR_ID.
-					oDtGroupChar=oCWrkFlow.SelectDistinct(oDsCertDetails.Tables[0],sColoumnNames);
+					oDtGroupChar=oCWrkFlow.SelectDistinct(oDsCategoryDynamic.Tables[0],sColoumnNames);
 
 					foreach(DataRow DatarowByGrpId in oDtGroupChar.Rows)
 					{
@@ -392,7 +392,7 @@ namespace CertificationBreakdownStructure
 					}
 				}//CategoryDynamic End
 				//For Category 2
-				else if(oDsCategoryInvalid!=null && oDsCategoryInvalid.Tables.Count>0)
+				if(retVal==1 && flag!=1 && oDsCategoryInvalid!=null && oDsCategoryInvalid.Tables.Count>0)
 				{
 					oDsFetch=null;
 					// In this branch, ITEM_CHAR_NODE_ID holds an item class id. It filters
@@ -428,9 +428,9 @@ namespace CertificationBreakdownStructure
 						if(TempFileType==0)
 						{
 							barcodepath=string.Empty;
-							// The setter runs here with whatever rows the fill table currently
-							// holds, before the barcode is stamped. The barcode is added only if
-							// this call returns 1.
+							// The setter runs here with an empty fill table, before the barcode is
+							// stamped. The barcode is added only if this call returns 1.
+							oDsCBSDataToBeFilled.Clear();
 							retVal=oWord.Word_SetValues(PrintFrom, ref oDsCBSDataToBeFilled, ref sErr);
 							if(retVal==1)
 							{
@@ -503,10 +503,11 @@ namespace CertificationBreakdownStructure
 					}//End Of DgChar
 				}//End Of CategoryInValid
 				//For Category 3
-				else if(oDsCBSCAtegoryData!=null && oDsCBSCAtegoryData.Tables.Count>0)
+				if(retVal==1 && flag!=1 && oDsCBSCAtegoryData!=null && oDsCBSCAtegoryData.Tables.Count>0)
 				{
-					// Child-node certificates only get a template copy, the current fill table
+					// Child-node certificates only get a template copy, an empty fill table
 					// written to it, and a barcode. No values are read from the database for them.
+					oDsCBSDataToBeFilled.Clear();
 					foreach(DataRow DatarowByNodeId in oDsCBSCAtegoryData.Tables[0].Rows)
 					{
 						TempFileId=Convert.ToInt32(DatarowByNodeId["TEMPLATE_FILE_ID"].ToString());
@@ -557,9 +558,9 @@ namespace CertificationBreakdownStructure
                     // sees no pending edits from the Select and Merge calls above.
                     oDsCertDetails.AcceptChanges(); 
 			
-				// retVal holds the status of the last step that ran. Any status other than -1
+				// retVal holds the status of the last step that ran. Only a status of 1
 				// makes the method return 1.
-				if(retVal!=-1)
+				if(retVal==1)
 				{
 					flag=1;
 				}
