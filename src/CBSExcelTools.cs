@@ -298,6 +298,9 @@ namespace CertificationBreakdownStructure
             {
                 if (oOpenFileDlg.ShowDialog() == DialogResult.Cancel)
                     goto LastLine;
+
+                iColErr = 0;
+                oDsCommon.Tables.Clear();
                 
                 #region Excel File Validation..
 
@@ -437,6 +440,7 @@ namespace CertificationBreakdownStructure
                                 // level or grouping flag). Only rows after index 4 are items.
                                 if (oDsCommon.Tables[names[iSheetIndex]].Rows.IndexOf(iRow) > 4)
                                 {
+                                    int iRowStart = alQuery.Count;
                                     foreach (DataColumn iColumn in oDsCommon.Tables[names[iSheetIndex]].Columns)
                                     {
                                         // Row 0 of the sheet holds the item type for each column.
@@ -541,8 +545,7 @@ namespace CertificationBreakdownStructure
                                     }
                                     // A node is written only if the row produced at least one CUST
                                     // value and a non-empty description. Otherwise the row is
-                                    // skipped, but its certificate inserts are already queued and
-                                    // will still run under the current iNodeID.
+                                    // skipped and its queued certificate inserts are removed.
                                     if (sColumnName != string.Empty && sValue != string.Empty && sDescription != string.Empty)
                                     {
                                         // NODE_CODE is the parent code plus the running sibling
@@ -568,6 +571,8 @@ namespace CertificationBreakdownStructure
                                         i++;
                                         iSUBLEVELMAXCOUNT++;
                                     }
+                                    else
+                                        alQuery.RemoveRange(iRowStart, alQuery.Count - iRowStart);
                                     // These buffers must be cleared per row. If they were not, the
                                     // next row's column list and values would keep growing from
                                     // this one.
@@ -642,6 +647,8 @@ namespace CertificationBreakdownStructure
                             " AND NODE_ID = " + iPARENT_NODE_ID;
 
                 iOutput = oTools.ExecuteSQL(oTools.Native, sSql, ref sStatus, ref rsErr);
+                if (iOutput != 1)
+                    goto LastLine;
 
                 if (iOutput == 1)
                 {
@@ -1244,6 +1251,8 @@ namespace CertificationBreakdownStructure
                     sStatus = new string[alQuery.Count];
                     alQuery.CopyTo(sSql);
                     iOutput = oTools.ExecuteSQL(oTools.Native, sSql, ref sStatus, ref rsErr);
+                    if (iOutput != 1)
+                        return -1;
                 }
                 return 1;
             }
