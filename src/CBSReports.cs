@@ -303,6 +303,7 @@ namespace CertificationBreakdownStructure
                     foreach (DataRow Ref in oDsRef.Tables[2].Rows)
                     {
                         strValidateItems[iValidateCount] = "";
+                        RetVal = string.Empty;
                         // Characteristic names for one class are written upward from the last
                         // worksheet row (65536), out of sight of the report. Each class uses its
                         // own column, starting at iRange 250 ("IP") and moving one column left for
@@ -598,7 +599,7 @@ namespace CertificationBreakdownStructure
                     quotient = iColumCount / 26;
                     // A remainder of 0 is written as "Z" and the quotient is used as the prefix.
                     if (Modulus == 0)
-                        strName = FindExcelColumnName(quotient) + "Z";
+                        strName = FindExcelColumnName(quotient - 1) + "Z";
                     else
                         strName = FindExcelColumnName(quotient) + (char)(Modulus + 64);
 
@@ -802,9 +803,9 @@ namespace CertificationBreakdownStructure
                     oStringBuilder = new System.Text.StringBuilder();
                     oStringBuilder.Append("*,SELECT CBS_LEVELS.NODE_ID, CBS_LEVELS.NODE_TYPE, CBS_LEVELS.PARENT_NODE_ID, CBS_LEVELS.NODE_CODE, CBS_LEVELS.NODE_NAME, CBS_LEVELS.NODE_STRING, CBS_LEVELS.NODE_STATUS, CBS_LEVELS.PROGRESS_PERCENTAGE, CBS_LEVELS.SL_NO, CBS_LEVELS.NODE_LEVEL_NO, CBS_LEVELS.LINK_REF_TYPE, CBS_ITEM_CLASS_MSTR.CLASS_NAME ");
                     oStringBuilder.Append("FROM CBS_ITEM_CLASS_MSTR INNER JOIN CBS_ITEM_DETAILS ON CBS_ITEM_CLASS_MSTR.ITEM_CLASS_ID = CBS_ITEM_DETAILS.ITEM_CLASS_ID RIGHT OUTER JOIN ");
-                    // A prefix LIKE also matches sibling codes that merely start with the same
-                    // text. For example, "1.1" also matches "1.10".
-                    oStringBuilder.Append(" CBS_LEVELS ON CBS_ITEM_DETAILS.ITEM_ID = CBS_LEVELS.NODE_ID WHERE CBS_LEVELS.CBS_ID = " + iCBS_ID + "" + " AND NODE_CODE LIKE '"+ sLevelCodeSql +"%'");
+                    // The branch root is matched exactly and its descendants by the code followed
+                    // by a dot, so "1.1" does not match "1.10".
+                    oStringBuilder.Append(" CBS_LEVELS ON CBS_ITEM_DETAILS.ITEM_ID = CBS_LEVELS.NODE_ID WHERE CBS_LEVELS.CBS_ID = " + iCBS_ID + "" + " AND (NODE_CODE = '" + sLevelCodeSql + "' OR NODE_CODE LIKE '" + sLevelCodeSql + ".%')");
                     sSql[0] = oStringBuilder.ToString();
 
                     //Get All Certificates
