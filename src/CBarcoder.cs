@@ -89,6 +89,7 @@ namespace CertificationBreakdownStructure
             AppLink.WrenchWordLink objWrenchWordLink = new AppLink.WrenchWordLink();
 
             CBarcoder.ReturnCodes iStatus = ReturnCodes.FAILURE;
+            bool bStartedWord = false;
             try
             {
                 if (System.IO.File.Exists(vsDocPath))
@@ -99,6 +100,7 @@ namespace CertificationBreakdownStructure
                         // started only when connecting returns -1.
                         if ((int)objWrenchWordLink.ConnectToWord(AppLink.WrenchWordLink.ShowMode.MODE_HIDDEN, ref rsErr) == -1)
                         {
+                            bStartedWord = true;
                             if ((int)objWrenchWordLink.StartWord(AppLink.WrenchWordLink.ShowMode.MODE_HIDDEN, ref rsErr) == -1)
                                 throw new Exception("MS Word application could not be started. Please check the MS Office installation.");
                         }
@@ -166,9 +168,10 @@ namespace CertificationBreakdownStructure
                 rsErr = WMsg.MsgManager.GetMessage("M_7360") + ex.Message;
             }
 
-            // Word is quit on every path, including after an exception, and this call can
-            // overwrite the message built in rsErr above.
-            objWrenchWordLink.QuitApplication(ref rsErr);
+            // Word is quit only when it was started here, including after an exception, and this
+            // call can overwrite the message built in rsErr above.
+            if (bStartedWord)
+                objWrenchWordLink.QuitApplication(ref rsErr);
             objWrenchWordLink = null;
             return iStatus;
         }
