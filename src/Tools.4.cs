@@ -41,6 +41,10 @@ namespace CertificationBreakdownStructure
             {
                 sWhere = " CBS_ID = " + riCBSId + " AND  IS_PRINTED = 0 ";
                 iret1 = WBizLogics.CAccessGateway.GetCount("CBS_PRINT_DTL", sWhere, ref iCount, ref sErr);
+                if (iret1 != WBizLogics.CEnum.ReturnCodes.Success)
+                {
+                    throw new Exception(sErr);
+                }
                 // A count of zero also covers a structure with no print rows at all, so that case
                 // reports 1.
                 if (iCount > 0)
@@ -145,7 +149,7 @@ namespace CertificationBreakdownStructure
                         // matched on CERT_NAME, while DISP_CERT_NAME is used only for the message
                         // text.
                         sSql[i] = "IF EXISTS(SELECT CERT_NO FROM CBS_PRINT_DTL WHERE  CBS_ID = " + SqlNumber(drRow["CBS_ID"]) + " AND CERT_NO = '" + SqlText(drRow["CERT_NAME"]) + "' )" +
-                            "  UPDATE CBS_PRINT_DTL SET IS_PRINTED = -1,ERROR_DESC = '(" + SqlText(drRow["DISP_CERT_NAME"].ToString()) + ") - Not Printed '   WHERE CERT_NO = '" + SqlText(drRow["CERT_NAME"]) + "'" +
+                            "  UPDATE CBS_PRINT_DTL SET IS_PRINTED = -1,ERROR_DESC = '(" + SqlText(drRow["DISP_CERT_NAME"].ToString()) + ") - Not Printed '   WHERE CBS_ID = " + SqlNumber(drRow["CBS_ID"]) + " AND CERT_NO = '" + SqlText(drRow["CERT_NAME"]) + "'" +
                             "  ELSE " +
                             "INSERT INTO  CBS_PRINT_DTL (" +
                             "CBS_ID,CERT_ID,CERT_NO,CATEGORY,ITEM_CHAR_NODE_ID,IS_PRINTED,ERROR_DESC) " +
