@@ -54,6 +54,7 @@ namespace CertificationBreakdownStructure
                 }
 
                 iRetVal = oTools.GetData(oTools.Native, sSQLList, ref dsData, ref sErr);
+                if (iRetVal == -1) throw new Exception(sErr);
                 if (iNodeType == 0)
                 {
                     if (dsData != null && dsData.Tables.Count > 0 && dsData.Tables[0].Rows.Count > 0 && dsData.Tables[1].Rows.Count > 0)
@@ -65,10 +66,9 @@ namespace CertificationBreakdownStructure
                             if (dsData.Tables[0].Rows[0]["SUM_PERCENT"] != System.DBNull.Value &&
                                 dsData.Tables[0].Rows[0]["SUM_PERCENT"].ToString() != "")
                             {
-                                // Convert.ToInt32 on the text of the sum fails if the database
-                                // returns a fractional sum, and that failure is caught below and
-                                // reported as -1.
-                                iTotCompletedCount = Convert.ToInt32(dsData.Tables[0].Rows[0]["SUM_PERCENT"].ToString()); 
+                                // The sum is converted to a double, so a fractional sum from the
+                                // database is kept.
+                                iTotCompletedCount = Convert.ToDouble(dsData.Tables[0].Rows[0]["SUM_PERCENT"]); 
                             }
 
                             // A grouping node averages its children's stored percentages: children
@@ -108,15 +108,13 @@ namespace CertificationBreakdownStructure
 
                 sSQLList = null;
                 sSQLList = new string[3];
-                // The percentage is formatted with the current culture when it is joined into the
+                // The percentage is formatted with the invariant culture when it is joined into the
                 // SQL text.
-                sSQLList[0] = "UPDATE CBS_LEVELS SET PROGRESS_PERCENTAGE= " + dPercentage + " WHERE NODE_ID=" + iNodeId + " AND CBS_ID=" + iCBSId;
+                sSQLList[0] = "UPDATE CBS_LEVELS SET PROGRESS_PERCENTAGE= " + dPercentage.ToString(System.Globalization.CultureInfo.InvariantCulture) + " WHERE NODE_ID=" + iNodeId + " AND CBS_ID=" + iCBSId;
 
 
                 // The status rule depends on the percentage: exactly 100 is Complete, anything
-                // between 0 and 100 is Partial, and 0 with one attachment is still Partial. With 0
-                // and two or more attachments no status update is queued, so the node keeps its
-                // previous status.
+                // between 0 and 100 is Partial, and 0 with one or more attachments is still Partial.
                 if (dPercentage == 100)
                 {
                     sSQLList[1] = "UPDATE CBS_LEVELS SET NODE_STATUS= " + (int)CBS.eCertificateStatus.Complete + " WHERE NODE_ID=" + iNodeId + " AND CBS_ID=" + iCBSId;
@@ -129,7 +127,7 @@ namespace CertificationBreakdownStructure
                 {
                     sSQLList[1] = "UPDATE CBS_LEVELS SET NODE_STATUS= " + (int)CBS.eCertificateStatus.NotCompleted + " WHERE NODE_ID=" + iNodeId + " AND CBS_ID=" + iCBSId;
                 }
-                else if (dPercentage == 0 && iAttachmentCount == 1)
+                else if (dPercentage == 0 && iAttachmentCount > 0)
                 {
                     sSQLList[1] = "UPDATE CBS_LEVELS SET NODE_STATUS= " + (int)CBS.eCertificateStatus.Partial + " WHERE NODE_ID=" + iNodeId + " AND CBS_ID=" + iCBSId;
                 }
@@ -222,7 +220,9 @@ namespace CertificationBreakdownStructure
                
                 if (iRetVal == -1) throw new Exception(sErr);
 
-                if (dsDataset != null && dsDataset.Tables.Count > 0 && dsDataset.Tables[0].Rows.Count > 0)
+                if (dsDataset != null && dsDataset.Tables.Count > 0 && dsDataset.Tables[0].Rows.Count > 0 &&
+                    ((iCertRefType == (int)Certificates.CertRefType.Grouping && iNodeType == (int)CBS.eNodeTypes.Items) ||
+                     dsDataset.Tables[0].Select("ATTACHMENT_ID<>" + iAttachmentId).Length == 0))
                     bLastAtt = true;
                 
                 #endregion
