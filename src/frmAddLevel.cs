@@ -381,6 +381,7 @@ namespace CertificationBreakdownStructure
             }
             catch (Exception exc)
             {
+                iNode_ID = 0;
                 MessageBox.Show(exc.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return -1;
             }
