@@ -735,7 +735,8 @@ namespace CertificationBreakdownStructure
                     // it remains. Otherwise it keeps its current status.
                     if (!bIsAllChildCertified)
                         sSQL[1] = "UPDATE CBS_NODE_CERTIFICATES SET CERT_STATUS=" + 0  +
-                            " WHERE NODE_ID=" + iNodeID + " AND CERT_ID=" + iCertId;
+                            " WHERE NODE_ID=" + iNodeID + " AND CERT_ID=" + iCertId +
+                            " AND CBS_ID=" + iCBSId;
                     // The node goes back to status 0 only when the item has no attachment left at
                     // all.
                     if (!bChildAvailable )
