@@ -1589,9 +1589,10 @@ namespace CertificationBreakdownStructure
 							oStrList.Add("DELETE FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ATTACH_IDOC_ID= " +iFileId);
 							foreach(DataRow oDr in oDsTemp.Tables[0].Rows)
 							{
-								// This check is repeated for each sharing node, but bFound is
-								// never reset, so once one node still has attachments no later
-								// node is set back to status 0.
+								// This check is repeated for each sharing node, and bFound is
+								// reset first so each node's status depends only on its own
+								// remaining attachments.
+								bFound			= false;
 								sSQLArray[0]	= "*,SELECT ATTACHMENT_ID,CERT_ID,ATTACH_TYPE FROM CBS_ITEM_CERT_ATTACHMENTS "
 												+" WHERE ITEM_ID=" + oDr["NODE_ID"].ToString() +"  AND ATTACH_IDOC_ID<> " + iFileId +" AND (ATTACH_TYPE=" +(int)Shared.NucleusEnumerators.CBS.AttachmentType.PunchList +" OR ATTACH_TYPE=" + (int)Shared.NucleusEnumerators.CBS.AttachmentType.SpecialRequest +")";
 								iTr				= oTools.GetData(oTools.Native , sSQLArray , ref oDs , ref sErr);
