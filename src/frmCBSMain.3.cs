@@ -824,9 +824,9 @@ namespace CertificationBreakdownStructure
                     }
                 }
 
-                // The node type is read again after DisplayDetails may have rebuilt the tree, so
-                // it comes from whatever row is selected then.
-                if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString())== (int)CBSTreeNodes.Group)
+                // The group form is considered only when the node was not an item, so a reload
+                // after the item form cannot change which form opens.
+                else if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString())== (int)CBSTreeNodes.Group)
                 {                   
                     frmCBSGroupDetails objfrmCBSDetail;
                     if (bRight && eOperationMode == CBSOperationMode.Edit)
