@@ -361,6 +361,7 @@ namespace CertificationBreakdownStructure
 			}
 			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			
 			}
 		}
