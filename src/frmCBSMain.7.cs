@@ -352,7 +352,7 @@ namespace CertificationBreakdownStructure
                                 }
                                 else if (sSrchStr.Contains("."))
                                 {
-                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr+ " OR " + sSearchKey + " IS NULL");
+                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
                                 }
                                 else
                                 {
@@ -501,7 +501,7 @@ namespace CertificationBreakdownStructure
                             {
                                 if (sSrchStr.Contains("."))
                                 {
-                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr + " OR " + sSearchKey + " IS NULL");
+                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
                                 }
                                 else
                                 {
