@@ -391,7 +391,7 @@ namespace CertificationBreakdownStructure
                 sbSql.Append("FROM CBS_ITEM_CLASS_MSTR MS LEFT JOIN GENEALOGY GEN ON MS.GENO_KEY=GEN.GENO_KEY ");
                 // The CBS_ID filter sits in the join condition, not in WHERE, so classes without a
                 // setting for this CBS are still listed with defaults.
-                sbSql.Append("LEFT JOIN CBS_SETTINGS CBS ON MS.ITEM_CLASS_ID=CBS.ITEM_CLASS_ID AND CBS.CBS_ID=" + this.iCBS_ID);
+                sbSql.Append("LEFT JOIN CBS_SETTINGS CBS ON MS.ITEM_CLASS_ID=CBS.ITEM_CLASS_ID AND CBS.CBS_ID=" + this.iCBS_ID + " ");
                 sbSql.Append("LEFT JOIN GENEALOGY G ON G.GENO_KEY=CBS.GENO_KEY ");
                 sbSql.Append("LEFT JOIN NGEN_TEMPLATE_MASTER CBN ON CBN.TEMPLATE_ID=CBS.NUM_GEN_TMPL ");
                 sbSql.Append("LEFT JOIN NGEN_TEMPLATE_MASTER MN ON MN.TEMPLATE_ID=MS.NUM_GEN_TMPL ");
