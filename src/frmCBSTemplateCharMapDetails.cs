@@ -690,11 +690,11 @@ namespace CertificationBreakdownStructure
 					// which decides between update and insert in SaveMapping.
 					if(oDsHeaderData.Tables[1].Rows.Count > 0)
 					{
-						if (oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"] == null || Convert.ToInt32(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"].ToString()) == 0)
+						if (Convert.IsDBNull(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"]) || Convert.ToInt32(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"].ToString()) == 0)
 						{
 							cbInsertNewRow.Checked = false;
 						}
-						if (Convert.ToInt32(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"].ToString()) == 1)
+						if (!Convert.IsDBNull(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"]) && Convert.ToInt32(oDsHeaderData.Tables[1].Rows[0]["INSERT_NEW_ROW"].ToString()) == 1)
 						{
 							cbInsertNewRow.Checked = true;
 						}
@@ -1013,6 +1013,7 @@ namespace CertificationBreakdownStructure
 			int iCount = 0;
 			DataSet oDs = new DataSet();
 			string sSQL = string.Empty;
+			int iLoadedMapId = giCBS_CERT_CHAR_MAP_ID;
 
 			try
 			{
@@ -1056,8 +1057,8 @@ namespace CertificationBreakdownStructure
 										+ sCurrDate + "','"
 										+ oTools.CompileSQL(oTools.LoginName) + "')";
 					// This must be set before the loops below, because every detail insert takes
-					// its CBS_CERT_CHAR_MAP_ID from this field. It stays set after a failed save,
-					// so a second save takes the update path.
+					// its CBS_CERT_CHAR_MAP_ID from this field. It is put back after a failed save,
+					// so a second save inserts the master row again.
 					giCBS_CERT_CHAR_MAP_ID = iCount;
 					iIndex = iIndex + 1;
 
@@ -1142,6 +1143,7 @@ namespace CertificationBreakdownStructure
 			catch(Exception err)
 			{
 				iRetState = -1;
+				giCBS_CERT_CHAR_MAP_ID = iLoadedMapId;
 				rsErr = err.Message;
 			}
 			return iRetState;
