@@ -514,8 +514,16 @@ namespace CertificationBreakdownStructure
                 MessageBox.Show(MsgManager.GetMessage("M_642"), this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return 1;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                try
+                {
+                    this.oTools.ErrorLog(exception.ToString(), exception.Message, " ", base.Name, " CRMS");
+                }
+                catch
+                {
+                }
                 return -1;
             }
         }
