@@ -58,9 +58,9 @@ namespace CertificationBreakdownStructure
                 // Table order matters to the rest of the form: 0 is the nodes, 1 is the
                 // certificate types and 2 is the existing node certificates.
                 strLoad[1] = "*,SELECT CERT_ID,CERT_CODE,CERT_NAME FROM CBS_CERTIFICATES_MSTR WHERE (CERT_ITEM_TYPE=2 OR CERT_ITEM_TYPE=1)";
-                // This query loads the certificates of every CBS, so every lookup into table 2 has
-                // to filter by NODE_ID and CERT_ID.
-                strLoad[2] = "*,SELECT NODE_ID,CERT_ID,CERT_STATUS FROM CBS_NODE_CERTIFICATES";
+                // This query loads the certificates of this CBS only, and every lookup into table 2
+                // filters by NODE_ID and CERT_ID.
+                strLoad[2] = "*,SELECT NODE_ID,CERT_ID,CERT_STATUS FROM CBS_NODE_CERTIFICATES WHERE CBS_ID=" + iCBSId;
                      
                 iError = oTools.GetData(oTools.Native, strLoad, ref oDsGroupDet, ref sMsg);
                 if (oDsGroupDet != null && oDsGroupDet.Tables.Count > 0)
@@ -358,10 +358,9 @@ namespace CertificationBreakdownStructure
                 {
                     iSelect = 0;
                 }
-                // No action is taken until a certificate column has been clicked. NODE_NAME is
-                // excluded by name only, so the id and code columns are still written if they were
-                // the last clicked.
-                if (sColName.Trim() == string.Empty || sColName == "NODE_NAME")
+                // No action is taken until a certificate column has been clicked. The name, code
+                // and id columns are excluded by name.
+                if (sColName.Trim() == string.Empty || sColName == "NODE_NAME" || sColName == "NODE_CODE" || sColName == "NODE_ID" || sColName == "CBS_LEVELS_ID")
                 {
                     return;
                 }
