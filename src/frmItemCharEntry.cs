@@ -231,7 +231,7 @@ namespace CertificationBreakdownStructure
                     {
                         // This excludes the row being edited, so saving with the unchanged name is
                         // not reported as a duplicate.
-                        DataRow[] rowsnew =oDs.Tables[0].Select("ICHAR_ID <>" + iCharId + "AND ICHAR_NAME ='" + oTools.CompileSQL(this.txt_ICHAR_NAME.Text) + "'");
+                        DataRow[] rowsnew =oDs.Tables[0].Select("ICHAR_ID <>" + iCharId + " AND ICHAR_NAME ='" + oTools.CompileSQL(this.txt_ICHAR_NAME.Text) + "'");
                         if (rowsnew.Length > 0)
                     	{
                          throw new Exception("Characteristic name is already existing.");
