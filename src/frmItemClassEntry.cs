@@ -506,6 +506,7 @@ namespace CertificationBreakdownStructure
                 // A tag of 0 is not a positive file id, so the next save will not overwrite the
                 // old file.
                 imgClass.Tag = 0;
+                lblImagePath.Tag = null;
             }
             catch
             { }
