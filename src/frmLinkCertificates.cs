@@ -745,6 +745,11 @@ namespace CertificationBreakdownStructure
                         lsQryArr[i] = "DELETE FROM CBS_CERTIFICATE_ICLASS_LINK " +
                                            " WHERE CERT_ICLASS_LINK_ID = " + Tools.ConvertIntoInt(loDtrRow["CERT_ICLASS_LINK_ID"]);
                         i = i + 1;
+                        if (oDsDummy.Tables.Count > 0)
+                        {
+                            foreach (DataRow loDummyRow in oDsDummy.Tables[0].Select("CERT_ID=" + Convert.ToInt32(loDtrRow["CERT_ID"].ToString())))
+                                oDsDummy.Tables[0].Rows.Remove(loDummyRow);
+                        }
                     }
 
                 }
@@ -773,7 +778,7 @@ namespace CertificationBreakdownStructure
                         oDsLinkedCert.AcceptChanges();
                         if (loDtrRow["ROW_STATUS"].ToString() == "D")
                         {
-                            oDsLinkedCert.Tables[0].Rows.Remove(loMatches[0]);
+                            oDsLinkedCert.Tables[0].Rows.Remove(oDsLinkedCert.Tables[0].Rows[oDsLinkedCert.Tables[0].Rows.Count - 1]);
                         }
                     }
                     else
