@@ -86,6 +86,8 @@ namespace CertificationBreakdownStructure
                         oDsCert.Tables[0].DefaultView.RowFilter = sSearchCriteria + " LIKE '" + oTools.CompileSQL(sLookfor) + "%' ";
                     }
                 }
+                else if (oDsCert.Tables.Count > 0)
+                    oDsCert.Tables[0].DefaultView.RowFilter = "";
                 // The search text is saved through a new Tools copy even when the look-for box is
                 // empty.
                 Tools objTools = new Tools(ref oTools);
