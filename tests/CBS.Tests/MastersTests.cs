@@ -212,6 +212,19 @@ namespace CBS.Tests
                 Assert.Null(tree.FindNodeByFieldValue("ITEM_CLASS_ID", iClass));
                 Assert.Equal(new[] { "M_574", "M_576", "M_316" }, Ui.Messages);
                 Assert.Equal(0L, Count("SELECT COUNT(*) FROM CBS_ITEM_CLASS_MSTR WHERE ITEM_CLASS_ID=@p0", iClass));
+
+                // an icon picked and removed again is not saved with the new class
+                Ui.Next<frmItemClassEntry>(d =>
+                {
+                    Ui.Get<TextBox>(d, "txtClassName").Text = sName + " C";
+                    Ui.Get<PictureBox>(d, "imgClass").Tag = null;
+                    Ui.Get<Label>(d, "lblImagePath").Tag = sIcon;
+                    Ui.Call(d, "linkLabelRemoveIcon_Click", null, EventArgs.Empty);
+                    Ui.Get<Button>(d, "btnOk").PerformClick();
+                });
+                Ui.Answer(DialogResult.OK);
+                Click(f, "tbtnNew");
+                Assert.Equal(0L, Count("SELECT COUNT(*) FROM CBS_ITEM_CLASS_MSTR WHERE CLASS_NAME=@p0 AND ICON_FILE_ID>0", sName + " C"));
             });
         }
 
@@ -293,8 +306,24 @@ namespace CBS.Tests
                 Form f = OpenClassification(iClass);
                 Ui.Next<frmLinkCertificates>(l =>
                 {
+                    // the linked certificate taken off (gone at once) and put back before OK stays linked
+                    foreach (int iPass in new[] { 0, 1 })
+                    {
+                        Ui.Next<frmSelectCertificate>(s =>
+                        {
+                            Focus(Ui.Get<TreeList>(s, "xtlCertificate"), "CERT_ID", iCert);
+                            Ui.Call(s, "rpiChkSelect_CheckStateChanged", null, EventArgs.Empty);
+                            Ui.Get<ToolStripButton>(s, "tsmbtnSelect").PerformClick();
+                        });
+                        Ui.Get<Button>(l, "btnCertificate").PerformClick();
+                    }
                     Ui.Next<frmSelectCertificate>(s =>
                     {
+                        // the list narrows to the look-for text and widens again when it is cleared
+                        Ui.Get<ToolStripComboBox>(s, "tsbCmblookFor").Text = "L" + iNew;
+                        Assert.Equal(1, Ui.Get<TreeList>(s, "xtlCertificate").Nodes.Count);
+                        Ui.Get<ToolStripComboBox>(s, "tsbCmblookFor").Text = "";
+                        Assert.True(Ui.Get<TreeList>(s, "xtlCertificate").Nodes.Count > 1);
                         Focus(Ui.Get<TreeList>(s, "xtlCertificate"), "CERT_ID", iNew);
                         Ui.Call(s, "rpiChkSelect_CheckStateChanged", null, EventArgs.Empty);
                         Ui.Get<ToolStripButton>(s, "tsmbtnSelect").PerformClick();
@@ -313,6 +342,7 @@ namespace CBS.Tests
                 Assert.Equal(2, ds.Tables[2].Select("ITEM_CLASS_ID=" + iClass).Length);
             });
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM CBS_CERTIFICATE_ICLASS_LINK WHERE ITEM_CLASS_ID=@p0 AND CERT_ID=@p1 AND WEIGHTAGE=1", iClass, iNew));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM CBS_CERTIFICATE_ICLASS_LINK WHERE ITEM_CLASS_ID=@p0 AND CERT_ID=@p1", iClass, iCert));
             DataTable dt = Db.Query("SELECT GENO_KEY, NUM_GEN_TMPL FROM CBS_ITEM_CLASS_MSTR WHERE ITEM_CLASS_ID=@p0", iClass);
             Assert.NotEqual(DBNull.Value, dt.Rows[0]["GENO_KEY"]);
             Assert.NotEqual(DBNull.Value, dt.Rows[0]["NUM_GEN_TMPL"]);

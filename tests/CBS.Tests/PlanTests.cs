@@ -251,6 +251,9 @@ namespace CBS.Tests
                 Ui.Next<frmGroupPlan>(d =>
                 {
                     TreeList plan = Ui.Get<TreeList>(d, "tlGroupPlan");
+                    // select-all ticked and cleared after a click on the id column leaves the ids alone
+                    Ui.ClickCell(plan, plan.FindNodeByFieldValue("NODE_ID", iOpen), plan.Columns["NODE_ID"]);
+                    foreach (int iClick in new[] { 0, 1 }) Ui.Call(Ui.Get<CheckBox>(d, "chkSelectAll"), "OnClick", EventArgs.Empty);
                     foreach (int iNode in new[] { iNew, iOpen, iIssued })
                         Ui.ClickCell(plan, plan.FindNodeByFieldValue("NODE_ID", iNode), plan.Columns["G" + iCert]);
                     Assert.Equal(1, Convert.ToInt32(plan.FindNodeByFieldValue("NODE_ID", iIssued)["G" + iCert]));
