@@ -506,7 +506,7 @@ namespace CertificationBreakdownStructure
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            int iSeqNo = 0;
+            int iWeightage = 0;
             int liRetValue = 0;
             int iNextChar = 0;
             string sErrMsg = string.Empty;
@@ -514,7 +514,7 @@ namespace CertificationBreakdownStructure
 
             string[] sQryArr, sOutPut;
             System.Text.StringBuilder loStr = new System.Text.StringBuilder();
-            ArrayList oArrLst = new ArrayList(iSeqNo);
+            ArrayList oArrLst = new ArrayList(iWeightage);
             Tools loBatchTools = new Tools(ref oTools);
 
             DataRow[] loDtrCharRows = null;
@@ -570,10 +570,10 @@ namespace CertificationBreakdownStructure
                     else
                         iGroupCharID = 0;
 
-                    // Although it is named iSeqNo, this holds the weightage written to the
-                    // WEIGHTAGE column. Zero or negative values are saved as 1, so 0 becomes 1 and
-                    // 3 stays 3. A non-numeric value throws and aborts the whole save.
-                    iSeqNo = Convert.ToInt32(loDtrRow["WEIGHTAGE"].ToString()) > 0 ? Convert.ToInt32(loDtrRow["WEIGHTAGE"].ToString()) : 1;
+                    // The weightage written to the WEIGHTAGE column. Zero or negative values are
+                    // saved as 1, so 0 becomes 1 and 3 stays 3. A non-numeric value throws and
+                    // aborts the whole save.
+                    iWeightage = Convert.ToInt32(loDtrRow["WEIGHTAGE"].ToString()) > 0 ? Convert.ToInt32(loDtrRow["WEIGHTAGE"].ToString()) : 1;
 
                     // 'A' rows are new links. Each one takes a fresh CERT_ICLASS_LINK_ID from the
                     // counter table. If a key cannot be obtained, the save stops before any
@@ -593,7 +593,7 @@ namespace CertificationBreakdownStructure
                         loStr.Append("GROUP_CHAR_ID,SEQUENCE_NO,WEIGHTAGE,LAST_EDITED_ON,LAST_EDITED_BY)");
                         loStr.Append("VALUES(" + iNextChar + "," + iClassId + "," + Convert.ToInt32(loDtrRow["CERT_ID"].ToString()) + ",");
                         loStr.Append(Convert.ToInt32(loDtrRow["CERT_REFERENCE_TYPE"].ToString()) + "," + iGroupCharID + ",");
-                        loStr.Append(Convert.ToInt32(loDtrRow["SEQUENCE_NO"].ToString()) + "," + iSeqNo + ",'");
+                        loStr.Append(Convert.ToInt32(loDtrRow["SEQUENCE_NO"].ToString()) + "," + iWeightage + ",'");
                         loStr.Append(sCurDateTime + "','" + oTools.CompileSQL(oTools.LoginName) + "')");
                         // Capacity is raised by exactly one before each Add, so Capacity always
                         // equals the number of queued statements. The arrays passed to ExecuteSQL
@@ -618,7 +618,7 @@ namespace CertificationBreakdownStructure
      
                         sQryArr = new string[14];
                         sQryArr[0] = "Update CBS_CERTIFICATE_ICLASS_LINK set  WEIGHTAGE = ";
-                        sQryArr[1] = iSeqNo + "";
+                        sQryArr[1] = iWeightage + "";
                         sQryArr[2] = ", GROUP_CHAR_ID = ";
                         sQryArr[3] = sGroupCharId + "";
                         sQryArr[4] = ", CERT_REFERENCE_TYPE = ";
