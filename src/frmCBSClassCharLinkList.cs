@@ -95,7 +95,6 @@ namespace CertificationBreakdownStructure
 
               
 
-                //issue: 21817  changes
                 Shared.CWEIManager oManager = null;
                 object oForm;
                 string sCaption;
@@ -106,7 +105,6 @@ namespace CertificationBreakdownStructure
                     System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref oForm, ref sCaption) != 1)
                 {
                 }
-                //issue 21817 end
 
 
             }
@@ -118,7 +116,7 @@ namespace CertificationBreakdownStructure
 
         private void btnAdd_Click(object sender, EventArgs e)
         {              
-                 #region issue #3517474 - Add new entry, clicked from menu
+                 #region Add new entry, clicked from menu
                 try
             {
                     if (oNewSecurity == null) oNewSecurity = new CSecurity(ref oTools);
@@ -166,14 +164,14 @@ namespace CertificationBreakdownStructure
                 }              
 
 
-            #endregion issue #3517474 - Add new entry, clicked from menu
+            #endregion Add new entry, clicked from menu
         }
 
 
         private void btnEdit_Click(object sender, EventArgs e)
         {
 
-            #region issue #3517474 - Entry Change, clicked from menu           
+            #region Entry Change, clicked from menu           
             sErr = string.Empty;
             try
             {
@@ -202,7 +200,7 @@ namespace CertificationBreakdownStructure
                     iClassID = Convert.ToInt32(sel[0]["ITEM_CLASS_ID"].ToString());
                 }   
 
-                #region issue #3517474 - Entry Change
+                #region Entry Change
 
                 frmItemClassEntry oCCL;
                 // Edit mode passes the class ID and the shared DataSet. This handler does not
@@ -212,7 +210,7 @@ namespace CertificationBreakdownStructure
                 oCCL.ShowDialog();
 
                
-                #endregion issue #3517474 
+                #endregion
 
 
             }
@@ -221,7 +219,7 @@ namespace CertificationBreakdownStructure
                 MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
-            #endregion issue #3517474 
+            #endregion
 
 
         }
@@ -232,8 +230,6 @@ namespace CertificationBreakdownStructure
 
     }
 
-        //issue 17493 
-        #region Issue 17483
         #region Expand and Collapse Functionality
 
         private void btnExpandAll_Click(object sender, EventArgs e)
@@ -260,7 +256,6 @@ namespace CertificationBreakdownStructure
         #endregion Expand and Collapse Functionality
 
                       
-        #endregion issue 
 
 
         /// <summary>
@@ -380,7 +375,6 @@ namespace CertificationBreakdownStructure
                 if (oMEA == null)
                 {
                    
-					  //issue 24573
                     MessageBox.Show(WMsg.MsgManager.GetMessage("M_2778"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
@@ -399,7 +393,7 @@ namespace CertificationBreakdownStructure
                 // The hit test runs now, before the reload, so the focus can be put back on the
                 // same row handle once FillGrid has rebuilt the data.
                 System.Drawing.Point point = new Point(oMEA.X, oMEA.Y);
-                DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info; // issue 17488 
+                DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info;
                 info = gridView1.CalcHitInfo(point);
                 if (gridView1.SelectedRowsCount > 0)
                 {
@@ -440,7 +434,6 @@ namespace CertificationBreakdownStructure
 
                     if (oMEA == null)
                     {
-                        //issue 24573
                         MessageBox.Show(WMsg.MsgManager.GetMessage("M_2778"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
@@ -458,7 +451,7 @@ namespace CertificationBreakdownStructure
 
 
                     System.Drawing.Point point = new Point(oMEA.X, oMEA.Y);
-                    DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info; // issue 17488 
+                    DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info;
                     info = gridView1.CalcHitInfo(point);
 
                     if (gridView1.SelectedRowsCount > 0)
