@@ -1,4 +1,4 @@
-// Stands in for the suite's document-management enums that Tools.6.cs names; values are the numbers the CBS tables store.
+// Stands in for the suite's document-management enums that Tools.ProgressAndDetach.cs names; values are the numbers the CBS tables store.
 namespace DMS
 {
     public class CBS
