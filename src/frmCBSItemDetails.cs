@@ -1108,13 +1108,13 @@ namespace CertificationBreakdownStructure
 				#region Checking Records
 				// Selection[0] is read with no count check; with nothing selected the access
 				// throws and the catch shows the error.
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-					iCertId		= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty)
-					iDocId		= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+					iCertId		= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty)
+					iDocId		= Convert.ToInt32(tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString());
 
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty)
-					iCertRefType = Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty)
+					iCertRefType = Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				#endregion
 
 				if(FileDialog.ShowDialog() == DialogResult.OK)
@@ -1134,8 +1134,8 @@ namespace CertificationBreakdownStructure
 						// FindNodeByFieldValue may find no node after the reload; the empty catch
 						// keeps that from cancelling the refresh.
 						try{tlCertificateDetails.FocusedNode = tlCertificateDetails.FindNodeByFieldValue("CERT_ID" ,iCertId); } catch{}
-						if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-							iCertId		= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
+						if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+							iCertId		= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
 						FillPuchList(iCertId);
 						iOperationsPerformed = 1;
 					}
@@ -1167,8 +1167,8 @@ namespace CertificationBreakdownStructure
 				}
 				// The status is read whenever CERT_ID is set, so an empty CERT_STATUS on such a
 				// row makes Convert throw and the menu then opens unrestricted.
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-					iCertStatus	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+					iCertStatus	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString());
 
 
 				if(iCertStatus == (int)Utilities.Tools.JobStatus.Closed)
@@ -1241,17 +1241,17 @@ namespace CertificationBreakdownStructure
 				#region Getting Punch List Id
 				if(((System.Collections.CollectionBase)tlPunchList.Selection).Count == 0)
 					return;
-				if((((object)tlPunchList.Selection[0]["ATTACHMENT_ID"]).ToString()) != string.Empty)
-					iAttachmentId = Convert.ToInt32(((object)tlPunchList.Selection[0]["ATTACHMENT_ID"]).ToString());
-				if((((object)tlPunchList.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty)
-					iFileId = Convert.ToInt32(((object)tlPunchList.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+				if((tlPunchList.Selection[0]["ATTACHMENT_ID"].ToString()) != string.Empty)
+					iAttachmentId = Convert.ToInt32(tlPunchList.Selection[0]["ATTACHMENT_ID"].ToString());
+				if((tlPunchList.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty)
+					iFileId = Convert.ToInt32(tlPunchList.Selection[0]["ATTACH_IDOC_ID"].ToString());
 				#endregion              
 
 				#region getting Certificate Info.
 				iCertId				= -1;
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty) iCertId		= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty) iCertId		= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
 				iCertRefType		= -1;
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty) iCertRefType = Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty) iCertRefType = Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				#endregion
 				
 				// Both ids must be positive; a row missing either one is reported as a failed
@@ -1302,10 +1302,10 @@ namespace CertificationBreakdownStructure
 				#region Getting File Info.
 				if(((System.Collections.CollectionBase)tlPunchList.Selection).Count == 0)
 					return;
-				if((((object)tlPunchList.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty)
-					iFileId		= Convert.ToInt32(((object)tlPunchList.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+				if((tlPunchList.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty)
+					iFileId		= Convert.ToInt32(tlPunchList.Selection[0]["ATTACH_IDOC_ID"].ToString());
 				// Prefixing "" makes sure the result is a string.
-				sFilePath		= "" + ((object)tlPunchList.Selection[0]["FILE_NAME"]).ToString();
+				sFilePath		= "" + tlPunchList.Selection[0]["FILE_NAME"].ToString();
 				#endregion
 				
 				// When the row has no file id, iTr stays -1 and the code below throws with an
@@ -1705,12 +1705,12 @@ namespace CertificationBreakdownStructure
 				if(tlCertificateDetails.Selection.Count == 0) return;
 
 				#region Getting Certificate Id
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-					iCertId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString()) != string.Empty)
-					iCertStatus	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty)
-					iCertRefType	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+					iCertId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString()) != string.Empty)
+					iCertStatus	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty)
+					iCertRefType	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				#endregion
 
 				if(iCertId != -1)
@@ -1755,12 +1755,12 @@ namespace CertificationBreakdownStructure
 				if(tlCertificateDetails.Selection.Count == 0) return;
 
 				#region Getting Certificate Id
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-					iCertId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString()) != string.Empty)
-					iCertStatus	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty)
-					iCertRefType	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+					iCertId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString()) != string.Empty)
+					iCertStatus	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty)
+					iCertRefType	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				#endregion
 
 				if(iCertId != -1)
@@ -1834,12 +1834,12 @@ namespace CertificationBreakdownStructure
 				#endregion
 
 				if(((System.Collections.CollectionBase)tlCertificateDetails.Selection).Count == 0) return;
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty) iCertId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["WEIGHTAGE"]).ToString()) != string.Empty) iWeightage = Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["WEIGHTAGE"]).ToString());
-				sCertCode			= ((object)tlCertificateDetails.Selection[0]["CERT_CODE"]).ToString();
-				sCertName			= ((object)tlCertificateDetails.Selection[0]["CERT_NAME"]).ToString();
-				if((((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString()) != string.Empty) iCertStatus	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_STATUS"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty) iCertRefType = Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty) iCertId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["WEIGHTAGE"].ToString()) != string.Empty) iWeightage = Convert.ToInt32(tlCertificateDetails.Selection[0]["WEIGHTAGE"].ToString());
+				sCertCode			= tlCertificateDetails.Selection[0]["CERT_CODE"].ToString();
+				sCertName			= tlCertificateDetails.Selection[0]["CERT_NAME"].ToString();
+				if((tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString()) != string.Empty) iCertStatus	= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_STATUS"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty) iCertRefType = Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				// Closed certificates already have a file and cannot be attached again through
 				// this path.
 				if(iCertStatus == (int)Shared.NucleusEnumerators.CBS.CertificateStatus.Closed) return;
@@ -1899,8 +1899,8 @@ namespace CertificationBreakdownStructure
 					#endregion
 
 					#region Getting the values.
-					if((((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty)
-						iAttachedDocId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+					if((tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty)
+						iAttachedDocId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString());
 					#endregion
 
 					#region Restricting the Menu.
@@ -1941,7 +1941,7 @@ namespace CertificationBreakdownStructure
 			{
 				#region Chencking the records.
 				if(((System.Collections.CollectionBase)tlCertificateDetails.Selection).Count == 0) return;
-				if((((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty) iAttachedDocId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+				if((tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty) iAttachedDocId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString());
 				#endregion
 					
 				if(iAttachedDocId != -1)
@@ -1973,7 +1973,7 @@ namespace CertificationBreakdownStructure
 			{
 				#region Chencking the records.
 				if(((System.Collections.CollectionBase)tlCertificateDetails.Selection).Count == 0) return;
-				if((((object)tlCertificateDetails.Selection[0]["TEMPLATE_FILE_ID"]).ToString()) != string.Empty) iTmplFileId	= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["TEMPLATE_FILE_ID"]).ToString());
+				if((tlCertificateDetails.Selection[0]["TEMPLATE_FILE_ID"].ToString()) != string.Empty) iTmplFileId	= Convert.ToInt32(tlCertificateDetails.Selection[0]["TEMPLATE_FILE_ID"].ToString());
 				#endregion
 					
 				if(iTmplFileId != -1)
@@ -2049,14 +2049,14 @@ namespace CertificationBreakdownStructure
 
 				#region Getting Certificate Info.
 				if(((System.Collections.CollectionBase)tlCertificateDetails.Selection).Count == 0) return;
-				if((((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString()) != string.Empty)
-					iCertId					= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString()) != string.Empty)
-					iFileId					= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["ATTACHMENT_ID"]).ToString()) != string.Empty)
-					iAttachId				= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["ATTACHMENT_ID"]).ToString());
-				if((((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString()) != string.Empty)
-					iCertRefType			= Convert.ToInt32(((object)tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"]).ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_ID"].ToString()) != string.Empty)
+					iCertId					= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString()) != string.Empty)
+					iFileId					= Convert.ToInt32(tlCertificateDetails.Selection[0]["ATTACH_IDOC_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["ATTACHMENT_ID"].ToString()) != string.Empty)
+					iAttachId				= Convert.ToInt32(tlCertificateDetails.Selection[0]["ATTACHMENT_ID"].ToString());
+				if((tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString()) != string.Empty)
+					iCertRefType			= Convert.ToInt32(tlCertificateDetails.Selection[0]["CERT_REFERENCE_TYPE"].ToString());
 				#endregion
 				// Detach is refused when it would leave parent progress inconsistent; the reason
 				// comes back in rsOpRights.
@@ -2366,7 +2366,7 @@ namespace CertificationBreakdownStructure
 		
 						// The database row is deleted first; the local row is removed only if that
 						// delete succeeds.
-						oParam			= new string[1]{"DELETE FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ATTACHMENT_ID=" + Convert.ToInt32(((object)tlRelatedDocuments.Selection[0]["ATTACHMENT_ID"]).ToString())};
+						oParam			= new string[1]{"DELETE FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ATTACHMENT_ID=" + Convert.ToInt32(tlRelatedDocuments.Selection[0]["ATTACHMENT_ID"].ToString())};
 
 						#endregion
 						iTr		= oTools.ExecuteSQL(oTools.Native,oParam ,  ref oSelect , ref rsOpRights);
@@ -2375,7 +2375,7 @@ namespace CertificationBreakdownStructure
 						else
 						{
 							#region Updating Dataset.
-							DataRow oDr				= oDsItemDocs.Tables[0].Rows.Find(Convert.ToInt32(((object)tlRelatedDocuments.Selection[0]["ATTACHMENT_ID"]).ToString()));
+							DataRow oDr				= oDsItemDocs.Tables[0].Rows.Find(Convert.ToInt32(tlRelatedDocuments.Selection[0]["ATTACHMENT_ID"].ToString()));
 							oDsItemDocs.Tables[0].Rows.Remove(oDr);
 							oDsItemDocs.AcceptChanges();
 							
@@ -2426,7 +2426,7 @@ namespace CertificationBreakdownStructure
 				MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_2622"),708026,true),oTools.ApplicationName,System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Exclamation);
 				return;
 			}
-			iDocId	 = Convert.ToInt32(((object)tlRelatedDocuments.Selection[0]["ATTACH_IDOC_ID"]).ToString());
+			iDocId	 = Convert.ToInt32(tlRelatedDocuments.Selection[0]["ATTACH_IDOC_ID"].ToString());
 			try
 			{
 				Document.DocumentTools oDTools		= new Document.DocumentTools(ref oTools);

@@ -785,22 +785,22 @@ namespace CertificationBreakdownStructure
 
                 // Empty cells leave the ids at -1 instead of throwing on conversion; a null cell
                 // would still throw on ToString.
-                if (((object)xtlLevels.Selection[0]["NODE_ID"]).ToString()!= string.Empty ) iNodeID = Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_ID"]).ToString() );
-                if (((object)xtlLevels.Selection[0]["PARENT_NODE_ID"]).ToString() != string.Empty) iParentID = Convert.ToInt32(((object)xtlLevels.Selection[0]["PARENT_NODE_ID"]).ToString() );
-                if (((object)xtlLevels.Selection[0]["CBS_ID"]).ToString() != string.Empty) iCBSID = Convert.ToInt32(((object)xtlLevels.Selection[0]["CBS_ID"]).ToString() );
+                if (xtlLevels.Selection[0]["NODE_ID"].ToString()!= string.Empty ) iNodeID = Convert.ToInt32(xtlLevels.Selection[0]["NODE_ID"].ToString() );
+                if (xtlLevels.Selection[0]["PARENT_NODE_ID"].ToString() != string.Empty) iParentID = Convert.ToInt32(xtlLevels.Selection[0]["PARENT_NODE_ID"].ToString() );
+                if (xtlLevels.Selection[0]["CBS_ID"].ToString() != string.Empty) iCBSID = Convert.ToInt32(xtlLevels.Selection[0]["CBS_ID"].ToString() );
                 // The order number box keeps the notice id in its Tag, and a missing Tag leaves
                 // -1.
                 if (txtOrderNo.Tag != null && txtOrderNo.Tag.ToString()!=string.Empty) iNoticeID = Convert.ToInt32(txtOrderNo.Tag.ToString()  );
-                if (((object)xtlLevels.Selection[0]["NODE_STATUS"]).ToString() != string.Empty) iNodeStatus = Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_STATUS"]).ToString());
-                if (((object)xtlLevels.Selection[0]["CBS_LEVELS_ID"]).ToString() != string.Empty) iCBSLevelsID = Convert.ToInt32(((object)xtlLevels.Selection[0]["CBS_LEVELS_ID"]).ToString());
+                if (xtlLevels.Selection[0]["NODE_STATUS"].ToString() != string.Empty) iNodeStatus = Convert.ToInt32(xtlLevels.Selection[0]["NODE_STATUS"].ToString());
+                if (xtlLevels.Selection[0]["CBS_LEVELS_ID"].ToString() != string.Empty) iCBSLevelsID = Convert.ToInt32(xtlLevels.Selection[0]["CBS_LEVELS_ID"].ToString());
 
 
-                strCD = ((object)xtlLevels.Selection[0]["NODE_CODE"]).ToString();
+                strCD = xtlLevels.Selection[0]["NODE_CODE"].ToString();
 
                 // The check uses the form's iCBS_ID, not the row's CBS_ID read above.
                 if (!  (iNodeID != 0 && iCBS_ID != 0 && strCD != ""))	return;
 
-                if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString())== (int)CBSTreeNodes.Item)
+                if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString())== (int)CBSTreeNodes.Item)
                 {
                     frmCBSItemDetails objfrmCBIDetail;
 
@@ -826,7 +826,7 @@ namespace CertificationBreakdownStructure
 
                 // The group form is considered only when the node was not an item, so a reload
                 // after the item form cannot change which form opens.
-                else if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString())== (int)CBSTreeNodes.Group)
+                else if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString())== (int)CBSTreeNodes.Group)
                 {                   
                     frmCBSGroupDetails objfrmCBSDetail;
                     if (bRight && eOperationMode == CBSOperationMode.Edit)

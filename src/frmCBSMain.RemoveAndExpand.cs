@@ -64,26 +64,26 @@ namespace CertificationBreakdownStructure
 				{ 
 					foreach (TreeListNode node in xtlLevels.Selection)
                     {
-                        if (((object)node["NODE_ID"]).ToString() != string.Empty)
-							iItemID = Convert.ToInt32(((object)node["NODE_ID"]).ToString());
+                        if (node["NODE_ID"].ToString() != string.Empty)
+							iItemID = Convert.ToInt32(node["NODE_ID"].ToString());
 
-						if (((object)node["NODE_STATUS"]).ToString() != string.Empty)
-							iNodeStatus = Convert.ToInt32(((object)node["NODE_STATUS"]).ToString());
+						if (node["NODE_STATUS"].ToString() != string.Empty)
+							iNodeStatus = Convert.ToInt32(node["NODE_STATUS"].ToString());
 
-						if (((object)node["NODE_TYPE"]).ToString() != string.Empty)
-							iNodeType = Convert.ToInt32(((object)node["NODE_TYPE"]).ToString());
+						if (node["NODE_TYPE"].ToString() != string.Empty)
+							iNodeType = Convert.ToInt32(node["NODE_TYPE"].ToString());
 
-						if (((object)node["LINK_REF_TYPE"]).ToString() != string.Empty)
-							iLinkRefType = Convert.ToInt32(((object)node["LINK_REF_TYPE"]).ToString());
+						if (node["LINK_REF_TYPE"].ToString() != string.Empty)
+							iLinkRefType = Convert.ToInt32(node["LINK_REF_TYPE"].ToString());
 
-						if (((object)node["CBS_LEVELS_ID"]).ToString() != string.Empty)
-							iCbsLevelID = Convert.ToInt32(((object)node["CBS_LEVELS_ID"]).ToString());
+						if (node["CBS_LEVELS_ID"].ToString() != string.Empty)
+							iCbsLevelID = Convert.ToInt32(node["CBS_LEVELS_ID"].ToString());
 
-						if (((object)node["PARENT_NODE_ID"]).ToString() != string.Empty)
-							iParentNodeID = Convert.ToInt32(((object)node["PARENT_NODE_ID"]).ToString());
+						if (node["PARENT_NODE_ID"].ToString() != string.Empty)
+							iParentNodeID = Convert.ToInt32(node["PARENT_NODE_ID"].ToString());
 
-						if (((object)node["NODE_NAME"]).ToString() != string.Empty)
-							sItemName = ((object)node["NODE_NAME"]).ToString();
+						if (node["NODE_NAME"].ToString() != string.Empty)
+							sItemName = node["NODE_NAME"].ToString();
 
 						if (iNodeType == 0)
 							sNodeType = "Level"; 
@@ -139,7 +139,7 @@ namespace CertificationBreakdownStructure
 								{
 									if (dsTemp != null && dsTemp.Tables.Count > 0 && dsTemp.Tables[0].Rows.Count > 0)
 									{ //check level,group level
-										if ((object)dsTemp.Tables[0].Rows[0]["CNT"] != DBNull.Value && Convert.ToInt32(dsTemp.Tables[0].Rows[0]["CNT"].ToString()) > 0)
+										if (dsTemp.Tables[0].Rows[0]["CNT"] != DBNull.Value && Convert.ToInt32(dsTemp.Tables[0].Rows[0]["CNT"].ToString()) > 0)
 										{
 											sMessage = WMsg.MsgManager.GetMessage("M_6370");
 											iMode = -1;
@@ -153,9 +153,9 @@ namespace CertificationBreakdownStructure
 								if (iLinkRefType == 1)
 								{
 									TreeListNode parentnode = xtlLevels.Selection[0].ParentNode;
-									if (Convert.ToInt32(((object)parentnode["NODE_TYPE"]).ToString()) == 1
-										&& (object)parentnode["PROGRESS_PERCENTAGE"] != DBNull.Value
-										&& Convert.ToInt32(((object)parentnode["PROGRESS_PERCENTAGE"]).ToString()) > 0)
+									if (Convert.ToInt32(parentnode["NODE_TYPE"].ToString()) == 1
+										&& parentnode["PROGRESS_PERCENTAGE"] != DBNull.Value
+										&& Convert.ToInt32(parentnode["PROGRESS_PERCENTAGE"].ToString()) > 0)
 										{
 									 
 										MessageBox.Show(WMsg.MsgManager.GetMessage("M_4606"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -556,13 +556,13 @@ namespace CertificationBreakdownStructure
 					return;
 
 				// check selected node type
-				if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Item)
+				if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Item)
 				{
 					xtlLevels.ContextMenuStrip = cmnuItemMenu;
 					nbgItem.Expanded = true;
 					nbgLevels.Expanded = false;
 				}
-				else if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) != (int)Shared.Tools.TreeNodeType.Item)
+				else if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) != (int)Shared.Tools.TreeNodeType.Item)
 				{
 					xtlLevels.ContextMenuStrip = cmnuLevelMenu;
 					nbgItem.Expanded = false;
@@ -600,9 +600,9 @@ namespace CertificationBreakdownStructure
 				return;
 
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) != (int)Shared.Tools.TreeNodeType.Item)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) != (int)Shared.Tools.TreeNodeType.Item)
 			{
-				if (Convert.ToInt32(((object)xtlLevels.Selection[0]["PARENT_NODE_ID"]).ToString()) > 0)
+				if (Convert.ToInt32(xtlLevels.Selection[0]["PARENT_NODE_ID"].ToString()) > 0)
 				{
 					RemoveLGItems();
 
@@ -624,7 +624,7 @@ namespace CertificationBreakdownStructure
 				return;
  
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Item)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Item)
 			{
 				Details();
 			}
@@ -640,11 +640,11 @@ namespace CertificationBreakdownStructure
 				return;
 
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Level)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Level)
 			{
 				ViewDetails();
 			}
-			else if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Group)
+			else if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Group)
 			{
 				AssignGrpRecords(Tools.OperationMode.View);
 			}
@@ -661,9 +661,9 @@ namespace CertificationBreakdownStructure
 				return;
 
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) != (int)Shared.Tools.TreeNodeType.Item)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) != (int)Shared.Tools.TreeNodeType.Item)
 			{
-				if (Convert.ToInt32(((object)xtlLevels.Selection[0]["PARENT_NODE_ID"]).ToString()) > 0)
+				if (Convert.ToInt32(xtlLevels.Selection[0]["PARENT_NODE_ID"].ToString()) > 0)
 				{
 					RemoveLGItems();
 
@@ -697,7 +697,7 @@ namespace CertificationBreakdownStructure
 				return;
 
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Item)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Item)
 			{
 				Details();
 			}
@@ -748,20 +748,20 @@ namespace CertificationBreakdownStructure
 				}
 				#endregion
 
-				int iChildNodeId = Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_ID"]).ToString());
+				int iChildNodeId = Convert.ToInt32(xtlLevels.Selection[0]["NODE_ID"].ToString());
 				int iChildLevelId = -1;
-				string sNodeCode = ((object)xtlLevels.Selection[0]["NODE_CODE"]).ToString();
+				string sNodeCode = xtlLevels.Selection[0]["NODE_CODE"].ToString();
 
 				if (iChildNodeId == 0 || iCBS_ID == 0 || sNodeCode == "")
 					return;
 
-				if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Item)
+				if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Item)
 				{ 
-					iParentID = Convert.ToInt32(((object)xtlLevels.Selection[0]["PARENT_NODE_ID"]).ToString());
+					iParentID = Convert.ToInt32(xtlLevels.Selection[0]["PARENT_NODE_ID"].ToString());
 				}
 				else
 				{
-					iParentID = Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_ID"]).ToString());
+					iParentID = Convert.ToInt32(xtlLevels.Selection[0]["NODE_ID"].ToString());
 				}
 
 				this.PasteItem(true, iParentID);
@@ -795,7 +795,7 @@ namespace CertificationBreakdownStructure
 				return;
 
 			// check selected node type
-			if (Convert.ToInt32(((object)xtlLevels.Selection[0]["NODE_TYPE"]).ToString()) == (int)Shared.Tools.TreeNodeType.Item)
+			if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)Shared.Tools.TreeNodeType.Item)
 			{
 				RemoveLGItems();
 			}

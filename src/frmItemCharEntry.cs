@@ -63,7 +63,7 @@ namespace CertificationBreakdownStructure
                 object oObject = null;
 
                 oCWEIManager = new CWEIManager(ref oTools);
-                oObject = (object)this;
+                oObject = this;
                 string sCompileErr = string.Empty;
 
                 oCWEIManager.Initialise(Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref oObject, ref sCompileErr);

@@ -160,17 +160,17 @@ namespace CertificationBreakdownStructure
                 // Types 0 and 1 use fixed images 0 and 1; other nodes use the image keyed by their
                 // ITEM_CLASS_ID if one exists, else image 2, and an empty class leaves the default
                 // image.
-                if (((object)e.Node.GetValue(tlcNODE_TYPE)).ToString() == "0")
+                if (e.Node.GetValue(tlcNODE_TYPE).ToString() == "0")
                     e.SelectImageIndex = 0;
-                else if (((object)e.Node.GetValue(tlcNODE_TYPE)).ToString() == "1")
+                else if (e.Node.GetValue(tlcNODE_TYPE).ToString() == "1")
                     e.SelectImageIndex = 1;
                 else
                 {
-                    if (e.Node.GetValue(tlcItemClass) != null && ((object)e.Node.GetValue(tlcItemClass)).ToString() != string.Empty)
+                    if (e.Node.GetValue(tlcItemClass) != null && e.Node.GetValue(tlcItemClass).ToString() != string.Empty)
                     {
-                        if (imgIcons.Images.ContainsKey(((object)e.Node.GetValue(tlcItemClass)).ToString()))
+                        if (imgIcons.Images.ContainsKey(e.Node.GetValue(tlcItemClass).ToString()))
                         {
-                            e.SelectImageIndex = imgIcons.Images.IndexOfKey(((object)e.Node.GetValue(tlcItemClass)).ToString());
+                            e.SelectImageIndex = imgIcons.Images.IndexOfKey(e.Node.GetValue(tlcItemClass).ToString());
                         }
                         else
                             e.SelectImageIndex = 2;
