@@ -126,11 +126,10 @@ namespace CertificationBreakdownStructure
                 if (iRes != 1) throw new Exception(sErr);
                 if (oDsData != null && oDsData.Tables.Count > 0 && oDsData.Tables[0].Rows.Count > 0)
                 {
-                    // A plan that already has progress cannot take new items; groups are still
-                    // allowed.
+                    // A group that already has progress cannot take new items; a level still can.
                     if (oDsData.Tables[0].Rows[0]["PROGRESS_PERCENTAGE"] != System.DBNull.Value && Convert.ToInt32(oDsData.Tables[0].Rows[0]["PROGRESS_PERCENTAGE"].ToString()) > 0)
                     {
-                        if (Convert.ToInt32(oDsData.Tables[0].Rows[0]["NODE_TYPE"].ToString()) == 1)
+                        if (Convert.ToInt32(oDsData.Tables[0].Rows[0]["NODE_TYPE"].ToString()) == (int)CBSTreeNodes.Group)
                         {
                             MessageBox.Show(MsgManager.GetMessage("M_4542"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
@@ -401,7 +400,7 @@ namespace CertificationBreakdownStructure
             {
                 ViewDetails();
             }
-            else if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == 1)
+            else if (Convert.ToInt32(xtlLevels.Selection[0]["NODE_TYPE"].ToString()) == (int)CBSTreeNodes.Group)
             {
                 AssignGrpRecords(Tools.OperationMode.View);
             }

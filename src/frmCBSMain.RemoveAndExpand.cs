@@ -153,7 +153,7 @@ namespace CertificationBreakdownStructure
 								if (iLinkRefType == 1)
 								{
 									TreeListNode parentnode = xtlLevels.Selection[0].ParentNode;
-									if (Convert.ToInt32(parentnode["NODE_TYPE"].ToString()) == 1
+									if (Convert.ToInt32(parentnode["NODE_TYPE"].ToString()) == (int)CBSTreeNodes.Group
 										&& parentnode["PROGRESS_PERCENTAGE"] != DBNull.Value
 										&& Convert.ToInt32(parentnode["PROGRESS_PERCENTAGE"].ToString()) > 0)
 										{
