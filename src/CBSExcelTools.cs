@@ -282,14 +282,14 @@ namespace CertificationBreakdownStructure
             DataTable oDsQuery = new DataTable();
             DataSet oDs = new DataSet();
             string sColumnName = string.Empty;
-            string sSQL1 = string.Empty;
-            string sSQL2 = string.Empty;
+            string sCertNo = string.Empty;
+            string sUserCertNo = string.Empty;
             string sValue = string.Empty;
             string sDescription = string.Empty;
             string sTemp1 = string.Empty;
             System.Collections.ArrayList alQuery = new System.Collections.ArrayList();
             int iITEM_CLASS_ID = -1;
-            int iMaxValue = 0;
+            int iCertCategory = 0;
             string sAssignedValue = string.Empty;
             string sGroups = string.Empty;
             #endregion
@@ -497,7 +497,7 @@ namespace CertificationBreakdownStructure
                                             // for a class-wide one with no group field, and 1 for
                                             // a group-linked one. This value picks the CERT_NO
                                             // pattern below.
-                                            iMaxValue = Convert.ToInt32(oDsCommon.Tables[names[iSheetIndex]].Rows[2][iColumn].ToString());
+                                            iCertCategory = Convert.ToInt32(oDsCommon.Tables[names[iSheetIndex]].Rows[2][iColumn].ToString());
 
                                             DataView oView = oDs.Tables[0].DefaultView;
                                             oView.RowFilter = "CERT_ID = " + Convert.ToInt32(sTemp) + " AND ITEM_CLASS_ID = " + iITEM_CLASS_ID;
@@ -506,29 +506,29 @@ namespace CertificationBreakdownStructure
                                             // filter is empty and the indexer throws, which drops
                                             // the whole import into the catch.
                                             oDsQuery = oDs.Tables[0].DefaultView.ToTable();
-                                            if (iMaxValue == 0)
+                                            if (iCertCategory == 0)
                                             {
                                                 // Single-item certificate numbers embed the node id.
                                                 // Example: CBS 7, cert 12, node 300 gives CERT_NO
                                                 // "SX7X12X300" and USER_CERT_NO "S712300 (code)".
-                                                sSQL1 = "SX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + iNodeID;
-                                                sSQL2 = "S" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + iNodeID + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
+                                                sCertNo = "SX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + iNodeID;
+                                                sUserCertNo = "S" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + iNodeID + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
                                             }
-                                            if (iMaxValue == 1)
+                                            if (iCertCategory == 1)
                                             {
                                                 // Group-linked certificates key on GROUP_CHAR_ID
                                                 // instead of the node, so every item in the same
                                                 // group shares one CERT_NO.
-                                                sSQL1 = "MX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + oDsQuery.Rows[0]["GROUP_CHAR_ID"].ToString();
-                                                sSQL2 = "M" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + oDsQuery.Rows[0]["GROUP_CHAR_ID"].ToString() + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
+                                                sCertNo = "MX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + oDsQuery.Rows[0]["GROUP_CHAR_ID"].ToString();
+                                                sUserCertNo = "M" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + oDsQuery.Rows[0]["GROUP_CHAR_ID"].ToString() + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
                                             }
-                                            if (iMaxValue == 2)
+                                            if (iCertCategory == 2)
                                             {
                                                 // Class-wide certificates key on the item class id,
                                                 // so every item of that class in this CBS shares one
                                                 // CERT_NO.
-                                                sSQL1 = "MX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + iITEM_CLASS_ID;
-                                                sSQL2 = "M" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + iITEM_CLASS_ID + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
+                                                sCertNo = "MX" + iCBD_ID + "X" + Convert.ToInt32(sTemp) + "X" + iITEM_CLASS_ID;
+                                                sUserCertNo = "M" + iCBD_ID + "" + Convert.ToInt32(sTemp) + "" + iITEM_CLASS_ID + " (" + oTools.CompileSQL(oDsQuery.Rows[0]["CERT_CODE"].ToString()) + ")";
                                             }
 
                                             // Only cells holding exactly "Y" create a certificate
@@ -537,7 +537,7 @@ namespace CertificationBreakdownStructure
                                             if (sAssignedValue == "Y")
                                             {
                                                 sTemp1 = "INSERT INTO CBS_ITEM_CERTIFICATES (ITEM_ID, CBS_ID, ITEM_CLASS_ID, CERT_ID, CERT_STATUS, LAST_EDITED_ON, LAST_EDITED_BY, CERT_CATEGORY, CERT_NO, USER_CERT_NO) VALUES ("
-                                                        + iNodeID + "," + iCBD_ID + "," + iITEM_CLASS_ID + "," + Convert.ToInt32(sTemp) + ",0,'" + sInpDate + "','" + oTools.CompileSQL(oTools.LoginName) + "'," + iMaxValue + ",'" + sSQL1 + "','" + sSQL2 + "')";
+                                                        + iNodeID + "," + iCBD_ID + "," + iITEM_CLASS_ID + "," + Convert.ToInt32(sTemp) + ",0,'" + sInpDate + "','" + oTools.CompileSQL(oTools.LoginName) + "'," + iCertCategory + ",'" + sCertNo + "','" + sUserCertNo + "')";
                                                 alQuery.Add(sTemp1);
                                             }
                                         }

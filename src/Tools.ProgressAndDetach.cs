@@ -191,7 +191,7 @@ namespace CertificationBreakdownStructure
             int iResult = -1;
             string[] sQryStr = null;
             string[] sEvent = null;
-            string[] sErrr = new string[1];
+            string[] sQuery = new string[1];
             Document.DocumentTools objDoc = new Document.DocumentTools(ref oTools);
             WSecurity.CSecurity objSecurity = new WSecurity.CSecurity(ref oTools);
             bool bAccess = false;
@@ -213,10 +213,10 @@ namespace CertificationBreakdownStructure
 
                 #region Check Last Attachment
 
-                sErrr[0] = @"*,SELECT ATTACHMENT_ID FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ITEM_ID="+ iNodeId +" AND ATTACH_TYPE=" + (int)CBS.eAttachmentType.Attachment +
+                sQuery[0] = @"*,SELECT ATTACHMENT_ID FROM CBS_ITEM_CERT_ATTACHMENTS WHERE ITEM_ID="+ iNodeId +" AND ATTACH_TYPE=" + (int)CBS.eAttachmentType.Attachment +
                                 " and CERT_ID=" + iCertId;
 
-                iRetVal = oTools.GetData(oTools.Native, sErrr, ref dsDataset, ref sErr);
+                iRetVal = oTools.GetData(oTools.Native, sQuery, ref dsDataset, ref sErr);
                
                 if (iRetVal == -1) throw new Exception(sErr);
 
