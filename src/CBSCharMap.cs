@@ -37,8 +37,8 @@ namespace CertificationBreakdownStructure
 			DataSet oDsFetch=new DataSet();
 			DataSet oDsCharIdTemp=new DataSet();
 			DataSet oDsCategory=new DataSet();
-			DataSet oDsCategoryDynamic=new DataSet();
-			DataSet oDsCategoryInvalid=new DataSet();
+			DataSet oDsCategoryGroup=new DataSet();
+			DataSet oDsCategoryClass=new DataSet();
 			DataSet oDsCBSData=new DataSet();
 			DataSet oDsCBSCAtegoryData=new DataSet();
 			DataSet oDsCBSDataToBeFilled=new DataSet();
@@ -78,8 +78,8 @@ namespace CertificationBreakdownStructure
 			{
 				//Collect DataById if only type is 0
 				oDsCategory.Merge(oDsCertDetails.Tables[0].Select("CATEGORY ="+0));
-				oDsCategoryDynamic.Merge(oDsCertDetails.Tables[0].Select("CATEGORY ="+1));
-				oDsCategoryInvalid.Merge(oDsCertDetails.Tables[0].Select("CATEGORY ="+2));
+				oDsCategoryGroup.Merge(oDsCertDetails.Tables[0].Select("CATEGORY ="+1));
+				oDsCategoryClass.Merge(oDsCertDetails.Tables[0].Select("CATEGORY ="+2));
                 oDsCBSCAtegoryData.Merge(oDsCertDetails.Tables[0].Select("CATEGORY =" + 3));
 				//Collect CertTempData
 				sSql3[0]="*,SELECT * FROM CBS_ITEM_DETAILS";
@@ -264,13 +264,13 @@ namespace CertificationBreakdownStructure
 					}//DgChar loop End
 				}//DgChar End
 				//For Category 1
-				if(retVal==1 && flag!=1 && oDsCategoryDynamic!=null && oDsCategoryDynamic.Tables.Count>0)
+				if(retVal==1 && flag!=1 && oDsCategoryGroup!=null && oDsCategoryGroup.Tables.Count>0)
 				{
 					oDsFetch = null;
 					// Grouped certificates are taken from the distinct category 1 rows of the
 					// request table. Here ITEM_CHAR_NODE_ID is read as a
 					// GROUP_CHAR_ID.
-					oDtGroupChar=oCWrkFlow.SelectDistinct(oDsCategoryDynamic.Tables[0],sColoumnNames);
+					oDtGroupChar=oCWrkFlow.SelectDistinct(oDsCategoryGroup.Tables[0],sColoumnNames);
 
 					foreach(DataRow DatarowByGrpId in oDtGroupChar.Rows)
 					{
@@ -390,16 +390,16 @@ namespace CertificationBreakdownStructure
 							break;
 						}
 					}
-				}//CategoryDynamic End
+				}//CategoryGroup End
 				//For Category 2
-				if(retVal==1 && flag!=1 && oDsCategoryInvalid!=null && oDsCategoryInvalid.Tables.Count>0)
+				if(retVal==1 && flag!=1 && oDsCategoryClass!=null && oDsCategoryClass.Tables.Count>0)
 				{
 					oDsFetch=null;
 					// In this branch, ITEM_CHAR_NODE_ID holds an item class id. It filters
 					// CBS_CERTIFICATE_ICLASS_LINK.ITEM_CLASS_ID in the query below.
 					oDtGroupChar=oCWrkFlow.SelectDistinct(oDsCertDetails.Tables[0],sColoumnNames);
 
-					foreach(DataRow DatarowByItemId in oDsCategoryInvalid.Tables[0].Rows)
+					foreach(DataRow DatarowByItemId in oDsCategoryClass.Tables[0].Rows)
 					{
 						TempFileId=Convert.ToInt32(DatarowByItemId["TEMPLATE_FILE_ID"].ToString());
 						TempFileType=Convert.ToInt32(DatarowByItemId["TEMPLATE_FILE_TYPE"].ToString());
@@ -501,7 +501,7 @@ namespace CertificationBreakdownStructure
 							break;
 						}
 					}//End Of DgChar
-				}//End Of CategoryInValid
+				}//End Of CategoryClass
 				//For Category 3
 				if(retVal==1 && flag!=1 && oDsCBSCAtegoryData!=null && oDsCBSCAtegoryData.Tables.Count>0)
 				{
