@@ -647,8 +647,6 @@ namespace CertificationBreakdownStructure
                             " AND NODE_ID = " + iPARENT_NODE_ID;
 
                 iOutput = oTools.ExecuteSQL(oTools.Native, sSql, ref sStatus, ref rsErr);
-                if (iOutput != 1)
-                    goto LastLine;
 
                 if (iOutput == 1)
                 {
@@ -677,6 +675,8 @@ namespace CertificationBreakdownStructure
                     }
 
                 }
+                else
+                    goto LastLine;
                 #endregion
                 iLevelCount = 1;
                 #endregion

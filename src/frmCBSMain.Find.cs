@@ -350,10 +350,6 @@ namespace CertificationBreakdownStructure
                                 {
                                     oDRs = oDsLevels.Tables[0].Select(sSearchKey + " IS NULL");
                                 }
-                                else if (sSrchStr.Contains("."))
-                                {
-                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
-                                }
                                 else
                                 {
                                     oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
@@ -499,14 +495,7 @@ namespace CertificationBreakdownStructure
                         default:
                             if (Shared.Tools.IsNumeric(sSrchStr))
                             {
-                                if (sSrchStr.Contains("."))
-                                {
-                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
-                                }
-                                else
-                                {
-                                    oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
-                                }
+                                oDRs = oDsLevels.Tables[0].Select(sSearchKey + " = " + sSrchStr);
                             }
                             else
                             {
