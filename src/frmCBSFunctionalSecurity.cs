@@ -92,6 +92,11 @@ namespace CertificationBreakdownStructure
         private bool bflag = false;
 
         /// <summary>
+        /// Only an administrator may save the rights; the Save button stays disabled for others
+        /// </summary>
+        private bool bAdmin = false;
+
+        /// <summary>
         /// Ddcument category used for Minimizing recalculation if it s same
         /// </summary>
         private string sDoccat = "";
@@ -894,6 +899,7 @@ namespace CertificationBreakdownStructure
                 // A result of 0 means a non-admin user, 1 means an admin, and -1 means the check
                 // failed. A non-admin user can still view the settings but cannot change them.
                 iRevertValue = oSecTools.GetAdminAccess(this.oTools.LoginName, ref sErr);
+                this.bAdmin = iRevertValue == 1;
 
                 if (iRevertValue == 0)
                 {
@@ -1158,8 +1164,8 @@ namespace CertificationBreakdownStructure
                 // the security data exists.
                 if (this.bflag)
                 {
-                    //// Enable the SaveGrp button
-                    this.btnCBSSaveGrp.Enabled = true;
+                    //// Enable the SaveGrp button for an administrator
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     //// if any node is selected
                     if (this.xtlCBSUserGroups.Selection.Count > 0)
                     {
@@ -1424,7 +1430,7 @@ namespace CertificationBreakdownStructure
             try
             {
                 // The Save button is disabled here, but any later change to a checkbox's state
-                // re-enables it through the CheckStateChanged handlers.
+                // re-enables it for an administrator through the CheckStateChanged handlers.
                 if (this.xtlCBSUserGroups.Selection.Count > 1)
                     this.btnCBSSaveGrp.Enabled = false;
 
@@ -2807,7 +2813,7 @@ namespace CertificationBreakdownStructure
                 {
                     // This enables the same Save button that the group tab uses. The save code
                     // chooses group or user data by the selected tab index.
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
 
                     if (this.xtlCBSUser.Selection.Count > 0)
                     {
@@ -3036,7 +3042,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several groups are selected
                 if (this.chkCBSCreate.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSMaintain.CheckState != CheckState.Indeterminate)
@@ -3048,7 +3054,7 @@ namespace CertificationBreakdownStructure
                     // With a single group, or none, Save stays enabled even when every right is
                     // unspecified, so the value 2 can be stored for one group.
                     if (iRevertValue == 1 || !(this.xtlCBSUserGroups.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3081,7 +3087,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several groups are selected
                 if (this.chkCBSMaintain.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSCreate.CheckState != CheckState.Indeterminate)
@@ -3091,7 +3097,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSRemove.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUserGroups.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3123,7 +3129,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several groups are selected
                 if (this.chkCBSRevise.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSCreate.CheckState != CheckState.Indeterminate)
@@ -3133,7 +3139,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSRemove.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUserGroups.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3165,7 +3171,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several groups are selected
                 if (this.chkCBSRemove.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSCreate.CheckState != CheckState.Indeterminate)
@@ -3175,7 +3181,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSRevise.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUserGroups.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3207,7 +3213,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several users are selected
                 if (this.chkCBSUCreate.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSUMaintain.CheckState != CheckState.Indeterminate)
@@ -3219,7 +3225,7 @@ namespace CertificationBreakdownStructure
                     // This is the same rule as on the group tab, counted against the user
                     // selection.
                     if (iRevertValue == 1 || !(this.xtlCBSUser.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3251,7 +3257,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several users are selected
                 if (this.chkCBSUMaintain.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSUCreate.CheckState != CheckState.Indeterminate)
@@ -3261,7 +3267,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSURemove.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUser.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3293,7 +3299,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several users are selected
                 if (this.chkCBSURevise.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSUCreate.CheckState != CheckState.Indeterminate)
@@ -3303,7 +3309,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSURemove.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUser.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }
@@ -3335,7 +3341,7 @@ namespace CertificationBreakdownStructure
 
                 //// Disable save button only when every value is unspecified while several users are selected
                 if (this.chkCBSURemove.CheckState != CheckState.Indeterminate)
-                    this.btnCBSSaveGrp.Enabled = true;
+                    this.btnCBSSaveGrp.Enabled = this.bAdmin;
                 else
                 {
                     if (this.chkCBSUCreate.CheckState != CheckState.Indeterminate)
@@ -3345,7 +3351,7 @@ namespace CertificationBreakdownStructure
                     if (this.chkCBSURevise.CheckState != CheckState.Indeterminate)
                         iRevertValue = 1;
                     if (iRevertValue == 1 || !(this.xtlCBSUser.Selection.Count > 1))
-                        this.btnCBSSaveGrp.Enabled = true;
+                        this.btnCBSSaveGrp.Enabled = this.bAdmin;
                     else
                         this.btnCBSSaveGrp.Enabled = false;
                 }

@@ -126,6 +126,21 @@ namespace CBS.Tests
                 groups = Ui.Get<TreeList>(f, "xtlCBSUserGroups");
                 groups.FocusedNode = groups.FindNodeByFieldValue("GROUP_CODE", iGroup);
                 Assert.Equal(sShown, Rights(f, "chkCBS"));
+                f.Close();
+
+                // a user who is not an administrator sees the rights but cannot save them
+                Db.Query("UPDATE USER_MSTR SET IS_ADMIN=0 WHERE LOGIN_NAME=@p0", Db.Session.LoginName);
+                try
+                {
+                    f = Open<frmCBSFunctionalSecurity>("functionalsecurity");
+                    groups = Ui.Get<TreeList>(f, "xtlCBSUserGroups");
+                    groups.FocusedNode = groups.FindNodeByFieldValue("GROUP_CODE", iGroup);
+                    Ui.Call(f, "xtCBSUserGroups_Click", groups, EventArgs.Empty);
+                    Assert.Equal(sShown, Rights(f, "chkCBS"));
+                    SetRights(f, "chkCBS", CheckState.Unchecked, CheckState.Unchecked, CheckState.Unchecked, CheckState.Unchecked);
+                    Assert.False(Ui.Get<Button>(f, "btnCBSSaveGrp").Enabled);
+                }
+                finally { Db.Query("UPDATE USER_MSTR SET IS_ADMIN=1 WHERE LOGIN_NAME=@p0", Db.Session.LoginName); }
             });
         }
 
