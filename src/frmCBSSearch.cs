@@ -577,7 +577,8 @@ namespace CertificationBreakdownStructure
                 {
                     return;
                 }
-                xtlCBS.Nodes.FirstNode.Selected = true;
+                if (xtlCBS.Selection.Count <= 0)
+                    xtlCBS.Nodes.FirstNode.Selected = true;
                 tsbtnSelect.Enabled = true;
             }
             catch (Exception ex)
@@ -668,6 +669,9 @@ namespace CertificationBreakdownStructure
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
+                // The toolbar button always selects; a double-click only on a cell.
+                if (sender == tsbtnSelect)
+                    iClick = 1;
                 SelectCBS();
             }
             catch (Exception err)
@@ -695,9 +699,8 @@ namespace CertificationBreakdownStructure
                 // Clone copies the table schema without rows, so coDs starts empty and holds only
                 // the rows imported below.
                 coDs = oDs.Clone();
-                // Rows are copied and the dialog hidden only when iClick is 1. Only xtlCBS_MouseUp
-                // sets it, after a double-click on a cell, so the toolbar Select button alone
-                // copies nothing unless a cell double-click has already happened.
+                // Rows are copied and the dialog hidden only when iClick is 1: set by the toolbar
+                // Select button, or by xtlCBS_MouseUp after a double-click on a cell.
                 if (iClick == 1)
                 {
                     foreach (TreeListNode oNode in xtlCBS.Selection)

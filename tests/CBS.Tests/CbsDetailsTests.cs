@@ -235,12 +235,28 @@ namespace CBS.Tests
                 Assert.NotNull(Ui.Get<TreeList>(f, "xtlLevels").FindNodeByFieldValue("NODE_ID", iOther));
                 f.Close();
 
-                // A new empty main window offers it in the tsbOpen drop-down.
+                // A new empty main window opens the second row clicked and picked with the Select
+                // button, and offers the earlier one in the tsbOpen drop-down.
                 Ui.Next<frmCBSDetails>(d => Ui.Get<Button>(d, "btnCancel").PerformClick());
                 frmCBSMain g = Start();
-                Ui.Next<frmCBSSearch>(s => Ui.Get<ToolStripButton>(s, "tsbtnCancel").PerformClick());
+                string sClicked = null;
+                Ui.Next<frmCBSSearch>(s =>
+                {
+                    TreeList list = Ui.Get<TreeList>(s, "xtlCBS");
+                    Ui.Get<ToolStripComboBox>(s, "tsSearchCryteria").SelectedIndex = 3;
+                    Ui.Get<ToolStripComboBox>(s, "tsbCmblookFor").Text = sKey;
+                    Ui.Get<ToolStripButton>(s, "tsbtnSearch").PerformClick();
+                    if (list.Nodes.Count == 2)
+                    {
+                        sClicked = list.Nodes[1]["CBS_NAME"].ToString();
+                        Ui.ClickCell(list, list.Nodes[1], list.Columns["CBS_NAME"]);
+                    }
+                    Ui.Get<ToolStripButton>(s, "tsbtnSelect").PerformClick();
+                    if (s.Visible) Ui.Get<ToolStripButton>(s, "tsbtnCancel").PerformClick();
+                });
                 Ui.Get<ToolStripSplitButton>(g, "tsbOpen").PerformButtonClick();
                 Assert.True(g.Enabled, "the search left the main window disabled");
+                Assert.Equal(sClicked, Ui.Get<TextBox>(g, "txtCBSName").Text);
                 ToolStripItem recent = null;
                 foreach (ToolStripItem item in Ui.Get<ToolStripSplitButton>(g, "tsbOpen").DropDownItems)
                     if (item.Tag.ToString() == iCbs2.ToString()) recent = item;
