@@ -484,8 +484,9 @@ namespace CertificationBreakdownStructure
         }
 
         /// <summary>
-        /// Select-all writes ICHK straight to every row. It does not set ROW_STATUS and skips the
-        /// checks for attached certificates.
+        /// Select-all writes ICHK straight to every row and marks the ticked rows "A", so Select
+        /// imports them; clearing it takes that mark off again. It skips the checks for attached
+        /// certificates.
         /// </summary>
         private void chkSelectAll_CheckStateChanged(object sender, EventArgs e)
         {
@@ -494,6 +495,7 @@ namespace CertificationBreakdownStructure
                 foreach (DataRow Row in oDsCert.Tables[0].Rows)
                 {
                     Row["ICHK"] = 1;
+                    Row["ROW_STATUS"] = "A";
                 }
             }
             else
@@ -501,6 +503,8 @@ namespace CertificationBreakdownStructure
                 foreach (DataRow Row in oDsCert.Tables[0].Rows)
                 {
                     Row["ICHK"] = 0;
+                    if (Row["ROW_STATUS"].ToString() == "A")
+                        Row["ROW_STATUS"] = "";
                 }
             }
             // AcceptChanges is called so the bulk tick is not left as pending row changes.

@@ -230,8 +230,22 @@ namespace CBS.Tests
                 Click(f, "nbiGroupRecords");
                 Assert.NotNull(Node(f, "NODE_ID", iGroup));
                 Assert.True(f.Enabled);   // the dialog gave the main window back
+                Assert.Equal(0L, Count("SELECT COUNT(*) FROM CBS_NODE_CERTIFICATES WHERE NODE_ID=@p0", iGroup));
+
+                // select-all ticked and cleared assigns nothing; ticked, it assigns the certificate
+                foreach (int iClicks in new[] { 2, 1 })
+                {
+                    MainWindowTests.Select(f, iGroup);
+                    Ui.Next<frmSelectCertificate>(d =>
+                    {
+                        for (int i = 0; i < iClicks; i++) Ui.Call(Ui.Get<CheckBox>(d, "chkSelectAll"), "OnClick", EventArgs.Empty);
+                        Ui.Get<ToolStripButton>(d, "tsmbtnSelect").PerformClick();
+                    });
+                    if (iClicks == 1) Ui.Answer(DialogResult.OK);
+                    Click(f, "nbiGroupRecords");
+                    Assert.Equal(iClicks == 1, Count("SELECT COUNT(*) FROM CBS_NODE_CERTIFICATES WHERE NODE_ID=@p0 AND CERT_ID=@p1", iGroup, iCert) == 1);
+                }
             });
-            Assert.Equal(0L, Count("SELECT COUNT(*) FROM CBS_NODE_CERTIFICATES WHERE NODE_ID=@p0", iGroup));
         }
 
         [Fact]
