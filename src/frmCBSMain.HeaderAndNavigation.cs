@@ -463,9 +463,12 @@ namespace CertificationBreakdownStructure
                     // checks for.
                     sSQL[0] = "Update CBS_HEADER set LOCKED_BY='' ,LOCKED_ON='' WHERE CBS_ID=" + iCBS_ID + "";
                     iRetVal = oTools.ExecuteSQL(oTools.Native, sSQL, ref sSQLOut, ref sErrorMsg);
-                    // This throw sits outside any try, so a failed update escapes the handler
-                    // unhandled.
-                    if (iRetVal != 1) throw new Exception(sErrorMsg);                    
+                    // A failed update is shown, and the lock stays.
+                    if (iRetVal != 1)
+                    {
+                        MessageBox.Show(sErrorMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     
                     eOperationMode = CBSOperationMode.None;
                     lblLocked.Text = "";
