@@ -696,6 +696,7 @@ namespace CertificationBreakdownStructure
                             strSQLFinal[iRow] = "UPDATE CBS_ITEM_CHAR_MSTR  SET ICHAR_DATA_TYPE = 0 , ICHAR_SIZE = 128 WHERE ICHAR_ID = " + iICHAR_ID;
 
                             iRet = oTools.ExecuteSQL(oTools.Native, strSQLFinal, ref sStatus, ref sErr);
+                            if (iRet < 0) throw new Exception(sErr);
 
                             // Set explicitly to 1 rather than toggled, because the conversion was
                             // for turning grouping on.
