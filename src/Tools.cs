@@ -217,7 +217,7 @@ namespace CertificationBreakdownStructure
                             {
                                 PID = iPARENT_NODE_ID;//POINTS TO PARENT FOR GROUPING   
                                 iCBS_LEVEL_ID = Convert.ToInt32(ds_2.Tables[0].Rows[0]["CBS_LEVELS_ID"].ToString());
-                                if (ds_2.Tables[0].Rows[0]["NODE_ID"] == DBNull.Value) return 1;
+                                if (ds_2.Tables[0].Rows[0]["PARENT_NODE_ID"] == DBNull.Value) return 1;
                                 else
                                     PID = Convert.ToInt32(ds_2.Tables[0].Rows[0]["PARENT_NODE_ID"].ToString());
 
@@ -450,7 +450,7 @@ namespace CertificationBreakdownStructure
                     // 130-character name plus ".pdf" is stored as its first 120 characters plus
                     // ".pdf", which is 124 characters.
                     strFileNameOnly = Path.GetFileNameWithoutExtension(vsFilePath);
-                    strFileNameOnly = strFileNameOnly.Substring(0, 120);
+                    strFileNameOnly = strFileNameOnly.Substring(0, Math.Min(120, strFileNameOnly.Length));
                     strFileNameOnly += extension;
                 }
 
