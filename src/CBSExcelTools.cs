@@ -893,8 +893,7 @@ namespace CertificationBreakdownStructure
                     }
                 }
 
-                // Note that iOutput starts at -1 and is never set to 1 here. Only the caller's
-                // check of != 1 depends on this value.
+                // iOutput still holds the 1 of the class lookup above unless a check set -1.
                 return iOutput;
             }
 
